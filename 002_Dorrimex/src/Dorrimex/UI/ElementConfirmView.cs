@@ -1,0 +1,45 @@
+using Dorrimex.Event;
+using Dorrimex.Util;
+using UnityEngine;
+using UnityEngine.Serialization;
+using UnityEngine.UI;
+using Dorrimex.Extensions;
+using Dorrimex.Model;
+
+namespace Dorrimex.UI
+{
+    /// <summary>
+    /// A popup that opens by itself whenever an Element reward is added, showing the level carried
+    /// in the reward value.
+    /// </summary>
+    public class ElementConfirmView : UIWindow
+    {
+        public Image icon;
+        public Text nameLab;
+        public Text lvLab;
+
+        [ListenEventType(RewardEvent.OnAddReward)]
+        public void OnTrigger(RewardData rewards)
+        {
+            if (rewards.type == RewardType.Element)
+            {
+                // The reward value is treated as the element level and cast to int.
+                UpdateView((int)rewards.value);
+                Show();
+                AudioManager.PlayClip(AudioManager.Clip.获得物品);
+            }
+        }
+
+        public void UpdateView(int level)
+        {
+            var elemt = this.GetConfig<GameConfig.ElemtValue>(level);
+            SpriteConfig.Instance.SetSprite(elemt, icon);
+            nameLab.text = elemt.SanckName;
+            BaseScriptConfig<TextConfig>.Instance.SetLevelText(lvLab, level);
+        }
+        public void OnClick()
+        {
+            Close();
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using Dorrimex.Event;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using static GameConfig;
+
+/// <summary>
+/// A drop target that always refuses, so guide drops can skip it and pass through to the real
+/// target.
+/// </summary>
+public class DropMask : GameBehaviour,IDropable
+{
+    public bool OnDrop(GameObject obj, PointerEventData eventData)
+    {
+        return false;
+    }
+}

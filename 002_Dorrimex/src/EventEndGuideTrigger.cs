@@ -1,0 +1,30 @@
+using Dorrimex.Event;
+using Dorrimex.Model;
+using static GameConfig;
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+/// <summary>
+/// Ends its GuideItem when the configured event fires.
+/// </summary>
+public class EventEndGuideTrigger : GameBehaviour
+{
+    public EventItem endTrigger;
+
+    void OnPlay()
+    {
+        Singleton<EventManager>.Instance.GetDispatcher(endTrigger.Type).AddListener(endTrigger.Value, this, "OnTrigger");
+    }
+
+    void OnTrigger()
+    {
+        // Listeners are removed first, so a repeat of the event cannot advance the guide twice.
+        Singleton<EventManager>.Instance.GetDispatcher(endTrigger.Type).RemoveAllListener(this);
+
+        GuideItem item = GetComponent<GuideItem>();
+        if (item)
+        {
+            item.Stop();
+        }
+    }
+}

@@ -1,0 +1,17 @@
+#if UNITY_ANDROID || UNITY_IPHONE || UNITY_EDITOR
+
+using System;
+using GoogleMobileAds.Api;
+
+namespace GoogleMobileAds.Common
+{
+    public interface IAdLoaderClient
+    {
+        event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+
+        event EventHandler<CustomNativeEventArgs> OnCustomNativeTemplateAdLoaded;
+
+        void LoadAd(AdRequest request);
+    }
+}
+#endif

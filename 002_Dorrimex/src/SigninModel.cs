@@ -1,0 +1,64 @@
+using System;
+using System.Runtime.Serialization;
+using Dorrimex.Analysis;
+using UnityEngine;
+
+[Serializable]
+public class SigninModel : Model
+{
+    [Serialize("SignidedCount", false)]
+    public readonly TriggerValue<int> SignidedCount;
+
+    [Serialize("IsSignined", false)]
+    public bool IsSignined;
+
+    public SigninModel()
+    {
+        SignidedCount = new TriggerValue<int>(0);
+    }
+
+    public SigninModel(SerializationInfo info, StreamingContext context) : base(info, context)
+    {
+    }
+
+    public bool NeedSignin => !IsSignined && SignidedCount.Value<7;
+
+    public void Signin()
+    {
+        if (IsSignined || SignidedCount.Value >= 7)
+            return;
+        // Set before any reward is granted, so a repeat call that day stops at the guard above.
+        IsSignined = true;
+        SignidedCount.Value++;
+        // The count is incremented first, so config keys run 1 to 7 and match the day just
+        // claimed.
+        var config = GetConfig<GameConfig.Signin>(SignidedCount.Value);
+        AddReward((SigninRewardType)config.type, config.value);
+        // Only the seventh check-in also grants the second reward.
+        if (SignidedCount.Value == 7)
+        {
+            AddReward((SigninRewardType)config.type2, config.value2);
+        }
+        AnalysisManager.Instance.Event("Login", new object[] { "Days", SignidedCount });
+    }
+
+    private void AddReward(SigninRewardType type, int value)
+    {
+        var rewardModel = GetModel<RewardModel>();
+        switch (type)
+        {
+            case SigninRewardType.Boots:
+                rewardModel.AddBoostsReward(value);
+                break;
+            case SigninRewardType.Diamond:
+                rewardModel.AddReward(new RewardData() { type = RewardType.Dimond, value = value });
+                break;
+            case SigninRewardType.Box:
+                rewardModel.AddReward(new RewardData() { type = RewardType.Box, value = value });
+                break;
+            // Unrecognised reward types grant nothing.
+            default:
+                break;
+        }
+    }
+}
