@@ -1,5 +1,4 @@
 using System.Linq;
-using Dorrimex.Extension;
 using UnityEngine;
 using UnityEngine.Assertions;
 

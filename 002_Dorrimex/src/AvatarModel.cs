@@ -6,13 +6,13 @@ using System.Runtime.Serialization;
 [System.Serializable]
 public class AvatarModel : Model
 {
-    [Serialize]
+    [Serialize(nameof(currentAvatars))]
     public Dictionary<AvatarType, int> currentAvatars = new Dictionary<AvatarType, int>();
 
-    [Serialize]
+    [Serialize(nameof(ownedAvatars))]
     public Dictionary<AvatarType, HashSet<int>> ownedAvatars = new Dictionary<AvatarType, HashSet<int>>();
 
-    [Serialize]
+    [Serialize(nameof(finishedTask))]
     public HashSet<int> finishedTask = new HashSet<int>();
 
     public AvatarModel()

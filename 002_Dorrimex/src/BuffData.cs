@@ -3,10 +3,10 @@ using System.Runtime.Serialization;
 [System.Serializable]
 public class BuffData :Base, ISerializable
 {
-    [Serialize]
+    [Serialize(nameof(id))]
     public int id;
 
-    [Serialize]
+    [Serialize(nameof(timer))]
     public float timer;
 
     public BuffData() { }

@@ -21,7 +21,7 @@ public class BuffModel : Model
         AutoMerge = 3,
     }
 
-    [Serialize]
+    [Serialize(nameof(buffs))]
     public readonly Dictionary<int, BuffData> buffs = new Dictionary<int, BuffData>();
 
     public BuffModel(SerializationInfo info, StreamingContext context) : base(info, context)

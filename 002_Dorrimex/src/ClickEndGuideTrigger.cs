@@ -1,5 +1,4 @@
 using Dorrimex.Event;
-using Dorrimex.Model;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;

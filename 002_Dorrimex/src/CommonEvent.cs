@@ -143,9 +143,11 @@ public enum RewardType
     SpeedBuff,    
     Box,
     Dimond,
+    Technology,
+    CriticalHit,
     /// <summary>
-    /// Element is pinned to 6, so 4 and 5 are unused and the members after it take 7 (Glod) to 10
-    /// (Avatar). Inserting a member shifts every value after it.
+    /// Element is pinned to 6, and the members after it take 7 (Glod) to 10 (Avatar). Inserting a
+    /// member shifts every value after it.
     /// </summary>
     Element = 6,
     Glod,

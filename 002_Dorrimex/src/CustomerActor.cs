@@ -171,6 +171,7 @@ public class CustomerActor : GameBehaviour, IPointerClickHandler, IPointerEnterH
 
     public void OnPointerClick(PointerEventData eventData)
     {
+        Dispatch(InputEvent.AddBoxSpeed, this);
     }
 
     public void OnPointerEnter(PointerEventData eventData)

@@ -3,10 +3,7 @@ using Dorrimex.Analysis;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using Dorrimex.Model;
-using static GameConfig;
 using Dorrimex.Event;
-using Dorrimex.Controller;
 using Dorrimex.Util;
 
 /// <summary>

@@ -2,7 +2,6 @@ using UnityEngine;
 using Dorrimex.Event;
 using Dorrimex.Analysis;
 using Dorrimex.AD;
-using Dorrimex.Model;
 
 /// <summary>
 /// The shop page for one AvatarType, listing its avatars in a grid.

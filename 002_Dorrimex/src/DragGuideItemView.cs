@@ -1,4 +1,3 @@
-using Dorrimex.Extensions;
 using Dorrimex.UI;
 using Dorrimex.Util;
 using UnityEngine;

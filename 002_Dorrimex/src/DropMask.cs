@@ -1,7 +1,6 @@
 using Dorrimex.Event;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using static GameConfig;
 
 /// <summary>
 /// A drop target that always refuses, so guide drops can skip it and pass through to the real

@@ -1,6 +1,4 @@
 using Dorrimex.Event;
-using Dorrimex.Model;
-using static GameConfig;
 using UnityEngine;
 using UnityEngine.EventSystems;
 
@@ -10,6 +8,19 @@ using UnityEngine.EventSystems;
 public class EventEndGuideTrigger : GameBehaviour
 {
     public EventItem endTrigger;
+
+    // The step's object is shown when its GuideItem step starts, and hidden when it ends.
+    protected override void OnEnable()
+    {
+        base.OnEnable();
+        OnPlay();
+    }
+
+    protected override void OnDisable()
+    {
+        base.OnDisable();
+        Singleton<EventManager>.Instance.GetDispatcher(endTrigger.Type).RemoveAllListener(this);
+    }
 
     void OnPlay()
     {

@@ -1,6 +1,4 @@
-using Dorrimex.Controller;
 using Dorrimex.Event;
-using Dorrimex.Model;
 using Dorrimex.UI;
 using Dorrimex.Util;
 using System.Collections;

@@ -1,5 +1,4 @@
 using Dorrimex.Analysis;
-using Common.Utils;
 using GameConfig;
 using System;
 using System.Linq;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Reflection;
-using SelvovioTools;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -8,22 +8,22 @@ using System;
 [System.Serializable]
 public class GameModel : Model
 {
-    [Serialize]
+    [Serialize(nameof(tableSlots))]
     public readonly List<TableSlot> tableSlots = new List<TableSlot>();
-    [Serialize]
+    [Serialize(nameof(shelfes))]
     public readonly List<Shelf> shelfes = new List<Shelf>();
-    [Serialize]
+    [Serialize(nameof(queue))]
     public readonly Queue<Element> queue = new Queue<Element>();
-    [Serialize]
+    [Serialize(nameof(tableElements))]
     public readonly Dictionary<Guid, Element> tableElements = new Dictionary<Guid, Element>();
-    [Serialize]
+    [Serialize(nameof(customers))]
     public readonly List<Customer> customers = new List<Customer>();
     /// <summary>
     /// 记录最大元素等级
     /// </summary>
-    [Serialize]
+    [Serialize(nameof(MaxElementLevel))]
     public int MaxElementLevel = 1;
-    [Serialize]
+    [Serialize(nameof(maxLvElementCount))]
     public TriggerValue<int> maxLvElementCount = new TriggerValue<int>(0);
 
     public float DebugSpeed = 1;

@@ -1,4 +1,3 @@
-using Dorrimex.Extensions;
 using GameConfig;
 using System;
 using System.Runtime.Serialization;

@@ -1,5 +1,3 @@
-using Dorrimex.Controller;
-using Dorrimex.Model;
 using UnityEngine;
 
 public class GuideActionScripts : GameBehaviour

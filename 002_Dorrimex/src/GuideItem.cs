@@ -1,5 +1,4 @@
 using Dorrimex.Event;
-using Dorrimex.Model;
 using UnityEngine;
 using UnityEngine.Events;
 

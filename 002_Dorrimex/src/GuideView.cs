@@ -1,7 +1,5 @@
 using System;
 using DG.Tweening;
-using Scripts.Adpater;
-using Scripts.Model;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;

@@ -3,8 +3,6 @@ using Dorrimex.Util;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using Scripts.Model;
-using Scripts.Adpater;
 using GameConfig;
 
 public class LevelUpView : UIWindow

@@ -1,4 +1,3 @@
-using Dorrimex.Extension;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -70,10 +70,10 @@ public class SpecialEventController : GameBehaviour
         switch (index)
         {
             case 0:
-                UIManager.Instance.ShowView(WindowType.RewardAsset);
+                UIManager.Instance.ShowView(WindowType.BoxEvent);
                 break;
             case 1:
-                UIManager.Instance.ShowView(WindowType.SignIn);
+                UIManager.Instance.ShowView(WindowType.EarningEvent);
                 break;
         }
     }

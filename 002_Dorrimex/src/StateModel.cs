@@ -1,7 +1,6 @@
 using System.Runtime.Serialization;
 using Dorrimex.AD;
 using Dorrimex.Analysis;
-using Dorrimex.Extensions;
 using Dorrimex.IAP;
 using GameConfig;
 using System;

@@ -1,6 +1,5 @@
 using Dorrimex.AD;
 using Dorrimex.Analysis;
-using Dorrimex.Extensions;
 using Dorrimex.IAP;
 using GameConfig;
 using System;

@@ -1,5 +1,4 @@
 using Dorrimex.Analysis;
-using Dorrimex.Extensions;
 using GameConfig;
 
 public class TechnologyController : Controller

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Dorrimex.Util;
-using CalbeRen.Extend;
-using CalbeRen.MVC;
 using GameConfig;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Dorrimex.AD;
-using Dorrimex.Rule;
 using UnityEngine.UI;
 
 namespace UI

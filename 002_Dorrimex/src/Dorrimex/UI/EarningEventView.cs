@@ -1,7 +1,4 @@
-using Dorrimex.Config;
-using Dorrimex.Controller;
 using Dorrimex.Event;
-using Dorrimex.Model;
 using Dorrimex.UI;
 using Dorrimex.Util;
 

@@ -3,8 +3,6 @@ using Dorrimex.Util;
 using UnityEngine;
 using UnityEngine.Serialization;
 using UnityEngine.UI;
-using Dorrimex.Extensions;
-using Dorrimex.Model;
 
 namespace Dorrimex.UI
 {
