@@ -64,18 +64,7 @@ namespace DG.Tweening
                 f => target.localPosition = start + punch * (1 - System.Math.Abs(2 * f - 1)));
         }
 
-        public static Tweener DOFade(this Image target, float endValue, float duration)
-        {
-            float start = 0;
-            return new Tweener(target, duration, () => start = target.color.a, f =>
-            {
-                Color c = target.color;
-                c.a = start + (endValue - start) * f;
-                target.color = c;
-            });
-        }
-
-        public static Tweener DOFade(this Text target, float endValue, float duration)
+        public static Tweener DOFade(this Graphic target, float endValue, float duration)
         {
             float start = 0;
             return new Tweener(target, duration, () => start = target.color.a, f =>
