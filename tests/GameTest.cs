@@ -13,6 +13,10 @@ public abstract class GameTest : IDisposable
     protected readonly string DataPath = Path.Combine(Path.GetTempPath(), "dorrimex-" + Guid.NewGuid().ToString("N"));
     protected readonly List<string> Logs = new List<string>();
     protected readonly List<string> Exceptions = new List<string>();
+    /// <summary>
+    /// The first argument of each event a test listens to with Listen.
+    /// </summary>
+    protected readonly List<object> events = new List<object>();
 
     protected GameTest()
     {
@@ -62,6 +66,16 @@ public abstract class GameTest : IDisposable
     protected void Dispatch<T>(T key, params object[] args)
     {
         EventManager.Instance.GetDispatcher<T>().Dispatch(key, args);
+    }
+
+    void OnEvent(object arg)
+    {
+        events.Add(arg);
+    }
+
+    protected void Listen<T>(T key)
+    {
+        EventManager.Instance.GetDispatcher<T>().AddListener(key, this, "OnEvent");
     }
 
     public virtual void Dispose()

@@ -6,18 +6,6 @@ using Xunit;
 
 public class StoreTests : GameTest
 {
-    readonly List<object> events = new List<object>();
-
-    void OnEvent(object arg)
-    {
-        events.Add(arg);
-    }
-
-    void Listen<T>(T key)
-    {
-        EventManager.Instance.GetDispatcher<T>().AddListener(key, this, "OnEvent");
-    }
-
     // Job 2: a gold buy charges the level's price, boxes the snack on a free slot, and the price grows with each buy.
     [Fact]
     public void Job2_BuySnackWithGold()

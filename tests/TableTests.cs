@@ -6,18 +6,6 @@ using Xunit;
 
 public class TableTests : GameTest
 {
-    readonly List<object> events = new List<object>();
-
-    void OnEvent(object arg)
-    {
-        events.Add(arg);
-    }
-
-    void Listen<T>(T key)
-    {
-        EventManager.Instance.GetDispatcher<T>().AddListener(key, this, "OnEvent");
-    }
-
     // An opened element on a table slot, placed as a granted reward is.
     Element Put(int level, int pos)
     {
