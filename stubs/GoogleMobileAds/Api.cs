@@ -94,6 +94,11 @@ namespace GoogleMobileAds.Api
 
         protected bool loaded;
 
+        public bool IsLoaded()
+        {
+            return loaded;
+        }
+
         /// <summary>
         /// No mediated network serves here, so no adapter.
         /// </summary>
@@ -150,11 +155,6 @@ namespace GoogleMobileAds.Api
             Load();
         }
 
-        public bool IsLoaded()
-        {
-            return loaded;
-        }
-
         /// <summary>
         /// Shows the loaded ad, which is used up.
         /// </summary>
@@ -206,11 +206,6 @@ namespace GoogleMobileAds.Api
         public void LoadAd(AdRequest request, string adUnitId)
         {
             Load();
-        }
-
-        public bool IsLoaded()
-        {
-            return loaded;
         }
 
         /// <summary>
