@@ -1,5 +1,5 @@
 // The start: plays the engine's part. It creates the first scene's service objects (GameManager, ADManager,
-// UnityIAPManager), runs frames for the seconds of game time given as the first argument, then pauses and quits.
+// UnityIAPManager, IAPManager), runs frames for the seconds of game time given as the first argument, then pauses and quits.
 using System;
 using System.Globalization;
 
@@ -15,6 +15,7 @@ namespace UnityEngine
             new GameObject("GameManager").AddComponent<GameManager>();
             new GameObject("ADManager").AddComponent<Dorrimex.AD.ADManager>();
             new GameObject("UnityIAPManager").AddComponent<UnityIAPManager>();
+            new GameObject("IAPManager").AddComponent<Dorrimex.IAP.IAPManager>();
             Run(seconds);
             Pause(true);
             Quit();

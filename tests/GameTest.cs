@@ -49,6 +49,7 @@ public abstract class GameTest : IDisposable
         var game = new GameObject("GameManager").AddComponent<GameManager>();
         new GameObject("ADManager").AddComponent<Dorrimex.AD.ADManager>();
         new GameObject("UnityIAPManager").AddComponent<UnityIAPManager>();
+        new GameObject("IAPManager").AddComponent<Dorrimex.IAP.IAPManager>();
         Player.Frame(Player.FrameTime);
         return game;
     }

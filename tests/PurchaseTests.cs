@@ -1,4 +1,5 @@
 using System.Linq;
+using Dorrimex.IAP;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
@@ -67,5 +68,17 @@ public class PurchaseTests : GameTest
         StartGame();
         Assert.Equal(tableSlots + 2, Model<GameModel>().tableSlots.Count);
         Assert.False(Model<StateModel>().Vip.Value);
+    }
+
+    // Job 21: after a restore the native store (billing host: no subscription) is asked for VIP
+    // through IAPManager, and VIP ends.
+    [Fact]
+    public void RestoreWithoutSubscriptionEndsVip()
+    {
+        StartGame();
+        var state = Model<StateModel>();
+        state.Vip.Value = true;
+        Dispatch(IApPEvent.OnRestoreDone, new IAPResult("{\"Code\":\"0\"}"));
+        Assert.False(state.Vip.Value);
     }
 }
