@@ -1,5 +1,6 @@
 // The start: plays the engine's part. It creates the first scene's service objects (GameManager, ADManager,
-// UnityIAPManager, IAPManager), runs frames for the seconds of game time given as the first argument, then pauses and quits.
+// UnityIAPManager, IAPManager), runs frames for the seconds of game time given as the first argument, then
+// pauses and quits.
 using System;
 using System.Globalization;
 
@@ -12,13 +13,20 @@ namespace UnityEngine
         public static void Main(string[] args)
         {
             float seconds = args.Length > 0 ? float.Parse(args[0], CultureInfo.InvariantCulture) : 10f;
-            new GameObject("GameManager").AddComponent<GameManager>();
-            new GameObject("ADManager").AddComponent<Dorrimex.AD.ADManager>();
-            new GameObject("UnityIAPManager").AddComponent<UnityIAPManager>();
-            new GameObject("IAPManager").AddComponent<Dorrimex.IAP.IAPManager>();
+            LoadFirstScene();
             Run(seconds);
             Pause(true);
             Quit();
+        }
+
+        /// <summary>The first scene's service objects, as the start and the tests create them.</summary>
+        public static GameManager LoadFirstScene()
+        {
+            GameManager game = new GameObject("GameManager").AddComponent<GameManager>();
+            new GameObject("ADManager").AddComponent<Dorrimex.AD.ADManager>();
+            new GameObject("UnityIAPManager").AddComponent<UnityIAPManager>();
+            new GameObject("IAPManager").AddComponent<Dorrimex.IAP.IAPManager>();
+            return game;
         }
 
         /// <summary>One frame: time advances, pending Start calls, Update, coroutines, then Invoke timers.</summary>

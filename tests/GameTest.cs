@@ -46,10 +46,7 @@ public abstract class GameTest : IDisposable
         SerializeManager.Instance = null;
         PoolSpawnManager.Instance = null;
         UIManager.CurrentWindowType = WindowType.Main;
-        var game = new GameObject("GameManager").AddComponent<GameManager>();
-        new GameObject("ADManager").AddComponent<Dorrimex.AD.ADManager>();
-        new GameObject("UnityIAPManager").AddComponent<UnityIAPManager>();
-        new GameObject("IAPManager").AddComponent<Dorrimex.IAP.IAPManager>();
+        var game = Player.LoadFirstScene();
         Player.Frame(Player.FrameTime);
         return game;
     }
