@@ -216,6 +216,8 @@ public class RewardTests : GameTest
         StartGame();
         var state = Model<StateModel>();
         var rewards = Model<RewardModel>();
+        var view = new GameObject("VipDiamondReward").AddComponent<VipDiamondRewardView>();
+        UnityEngine.Object.Destroy(view.gameObject);
 
         state.LastLeaveTime = TimeManager.Now.AddDays(-1);
         Player.Pause(false);
@@ -226,6 +228,8 @@ public class RewardTests : GameTest
         state.LastLeaveTime = TimeManager.Now.AddDays(-1);
         Player.Pause(false);
         Assert.Equal(state.basicData.MemberReward, rewards.VipDiamondReward.Value);
+        // The destroyed view no longer follows the reward.
+        Assert.False(view.gameObject.activeSelf);
         var diamonds = state.Diamond.Value;
         Dispatch(InputEvent.GetVipDailyReward);
         Dispatch(InputEvent.GetVipDailyReward);

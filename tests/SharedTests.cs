@@ -71,5 +71,15 @@ public class SharedTests : GameTest
         value.Value = 4;
         Assert.Equal(new[] { "1>2", "2>30" }, changes);
         Assert.Equal(40, (int)value);
+        // A reference-type value starts from null, and a listener may be removed before any was added.
+        var text = new TriggerValue<string>("a");
+        text.OnValueChange -= (a, b) => { };
+        Assert.Equal("a", text.Value);
+
+        // A grid updated to no entries hides the ones it showed.
+        var grid = new GameObject("grid").transform;
+        new GameObject("item").transform.SetParent(grid);
+        new GameObject("view").AddComponent<View>().UpdateGird(grid, null, 0, (i, item) => { });
+        Assert.False(grid.GetChild(0).gameObject.activeSelf);
     }
 }

@@ -130,6 +130,15 @@ public class StoreTests : GameTest
         Assert.True(Dorrimex.AD.ADManager.Instance.IsRewardedVideoReady());
         store.lastVideoTime = TimeManager.Now.AddSeconds(-Model<StateModel>().basicData.StoreVideoSpacing - 1);
         Assert.True(store.CanBuyElementByFree(5));
+        // Loading a video is no reward: the one reward logged is the video's.
+        Assert.Single(Logs, l => l.StartsWith("[Analysis] AD_RewardedVideo_Reward"));
+
+        // A video button enabled again after a disable leaves the ad events once it is destroyed.
+        var button = new GameObject("VideoBtn").AddComponent<UIRewardedVideoBtn>();
+        button.gameObject.SetActive(false);
+        button.gameObject.SetActive(true);
+        UnityEngine.Object.Destroy(button.gameObject);
+        Assert.DoesNotContain(Dorrimex.AD.ADManager.Instance.OnRewardVideoLoaded.GetInvocationList(), d => d.Target == (object)button);
     }
 
     // Job 5: quick buy takes the level BoxValue.QuickBuy names; short of gold it fires "QuickBuyGuideEvent".

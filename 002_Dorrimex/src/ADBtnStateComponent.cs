@@ -84,7 +84,7 @@ public class ADBtnStateComponent : MonoBehaviour
 
         BtnState state;
         // Guide takes priority over ad availability. IsVideoReady, when set, overrides the
-        // ADManager check.
+        // ADManager check; without an ADManager no video is ready.
         if (GuideView.IsGuiding)
         {
             state = BtnState.Guide;
@@ -95,7 +95,7 @@ public class ADBtnStateComponent : MonoBehaviour
         }
         else
         {
-            state = ADManager.Instance.IsRewardedVideoReady() ? BtnState.Ready : BtnState.NoAD;
+            state = ADManager.Instance != null && ADManager.Instance.IsRewardedVideoReady() ? BtnState.Ready : BtnState.NoAD;
         }
         // Throws if the dictionary has no button for the chosen state.
         buttons[state].gameObject.SetActive(true);

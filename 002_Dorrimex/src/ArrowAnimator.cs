@@ -28,4 +28,13 @@ public class ArrowAnimator : MonoBehaviour
         }
         sequence.Restart();
     }
+
+    void OnDestroy()
+    {
+        // The looping sequence is not auto-killed, so it is killed with the arrow.
+        if (sequence != null)
+        {
+            sequence.Kill();
+        }
+    }
 }

@@ -80,7 +80,7 @@ public class TriggerValue<T> : ISerializable {
         }
         remove {
             onValueChange -= value;
-            if (actions.Contains(value)) {
+            if (actions != null && actions.Contains(value)) {
                 actions.Remove(value);
             }
         }
@@ -100,7 +100,7 @@ public class TriggerValue<T> : ISerializable {
             // The check compares the incoming value before Setter runs, and against the raw stored
             // value rather than the Getter result. Listeners receive the previous and the newly
             // stored value.
-            if (!_value.Equals(value)) {
+            if (!EqualityComparer<T>.Default.Equals(_value, value)) {
                 var prev = _value;
 
                 if (Setter != null) {
@@ -320,11 +320,6 @@ public class View : UIBehaviour {
     /// </summary>
     public void UpdateGird(Transform grid, GameObject prefab, int count,
         System.Action<int, GameObject> setter) {
-        // With zero or negative count nothing is hidden, so previously shown entries stay active.
-        if (count <= 0) {
-            return;
-        }
-
         var i = 0;
 
         // Existing children are reused in order, and setter runs before activation so an entry is

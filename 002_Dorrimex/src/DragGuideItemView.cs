@@ -11,10 +11,12 @@ public class DragGuideItemView : GuideItem
     public Identity startID;
     public Identity endID;
     private DragFingerAnimator fingerAnimator;
+    private bool stopped;
 
     public override void PlayAnim()
     {
         base.PlayAnim();
+        stopped = false;
 
         DoAnim();
     }
@@ -33,6 +35,9 @@ public class DragGuideItemView : GuideItem
             var dragGo = await Singleton<IdentityManager>.Instance.Get(endID);
             end = dragGo.transform;
         }
+        // StopAnim may have run while a target was awaited.
+        if (stopped)
+            return;
 
         dragMask.position = start.position;
         if (dropMask)
@@ -51,6 +56,7 @@ public class DragGuideItemView : GuideItem
     public override void StopAnim()
     {
         base.StopAnim();
+        stopped = true;
         GuideMask.Instance.RemoveMask(dragMask);
         if (fingerAnimator != null)
         {

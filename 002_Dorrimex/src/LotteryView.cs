@@ -230,9 +230,9 @@ public class LotteryView : View
             mask.SetActive(true);
             lightEffect.SetActive(true);
             AudioManager.PlayClip(AudioManager.Clip.抽奖);
-            // RotateMode.Fast would take the shortest path and drop the extra turns for a plain
-            // Vector3; the mask blocks input until OnComplete.
-            spin.DOLocalRotate(new Vector3(0, 0, index), duration, RotateMode.Fast).SetEase(ease).OnComplete(() =>
+            // RotateMode.FastBeyond360 keeps the extra turns, which RotateMode.Fast would drop for
+            // the shortest path; the mask blocks input until OnComplete.
+            spin.DOLocalRotate(new Vector3(0, 0, index), duration, RotateMode.FastBeyond360).SetEase(ease).OnComplete(() =>
              {
                  isAnim = false;
                  lightEffect.SetActive(false);

@@ -82,7 +82,10 @@ public class RewardController : Controller
             return;
         }
 
-        Analysis.AnalysisManager.Instance.Event("DiamondUsed", "Type", "Charm", "Count", stateModel.basicData.CharmPrice);
+        if (!isFree)
+        {
+            Analysis.AnalysisManager.Instance.Event("DiamondUsed", "Type", "Charm", "Count", stateModel.basicData.CharmPrice);
+        }
 
         var reward = new RewardData()
         {

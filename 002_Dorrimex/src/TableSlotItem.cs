@@ -38,6 +38,13 @@ public class TableSlotItem : GameBehaviour, IDropable
         }
     }
 
+    protected override void OnDestroy()
+    {
+        base.OnDestroy();
+        // The slot outlives this view, so the view leaves its event when it is destroyed.
+        if (tableSlot != null) tableSlot.OnElementChange -= UpdateView;
+    }
+
     public bool OnDrop(GameObject obj, PointerEventData eventData)
     {
         var elementView = obj.GetComponent<ElementItemView>();

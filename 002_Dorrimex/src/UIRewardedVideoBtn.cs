@@ -44,6 +44,8 @@ public class UIRewardedVideoBtn : MonoBehaviour
 
     public void OnEnable()
     {
+        // The listeners are still attached after a disable, so they come off first to stay single.
+        ListenerEvent(false);
         ListenerEvent(true);
     }
 

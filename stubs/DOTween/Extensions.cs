@@ -176,6 +176,11 @@ namespace DG.Tweening
             t.isPlaying = true;
         }
 
+        public static void Kill(this Tween t)
+        {
+            DOTween.Remove(t);
+        }
+
         public static bool IsPlaying(this Tween t)
         {
             return t.isActive && t.isPlaying;

@@ -15,7 +15,7 @@ namespace DG.Tweening
 
     public enum LoopType { Restart, Yoyo }
 
-    public enum RotateMode { Fast }
+    public enum RotateMode { Fast, FastBeyond360 }
 
     public abstract class Tween
     {

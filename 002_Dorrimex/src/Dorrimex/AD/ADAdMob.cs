@@ -269,7 +269,7 @@ namespace Dorrimex.AD
                 ADDebug.Log("RewardedVideo Load Success \t" + _rewardBasedVideo.MediationAdapterClassName());
                 UnityThread.ExecuteUpdate(() =>
                 {
-                    AnalysisManager.Instance.Event("AD_RewardedVideo_Reward");
+                    AnalysisManager.Instance.Event("AD_RewardedVideo_Load");
                     OnRewardVideoLoaded();
                 });
             };
@@ -382,15 +382,14 @@ namespace Dorrimex.AD
                 ADDebug.Log("Remove AD : RewardedVideo");
                 return;
             }
-            // Assigned before the showing check, so a call during playback replaces the callback
-            // that the current reward will invoke.
-            OnRewardVideo = callback;
-
             if (_isRewardVideoShowing)
             {
                 ADDebug.Log("RewardedVideo IsShowing");
                 return;
             }
+            // Assigned after the showing check, so a call during playback leaves the callback that
+            // the current reward will invoke.
+            OnRewardVideo = callback;
             if (_rewardedVideoCoroutine != null)
             {
                 StopCoroutine(_rewardedVideoCoroutine);

@@ -81,7 +81,7 @@ namespace Dorrimex.AD
             // Units are configured only after a successful native init.
             if (success)
             {
-                SetBanner(ADConfig.Ins.BannerID);
+                SetBanner(ADConfig.Ins.BannerID, (ShowLocType)ADConfig.Ins.BannerLocation);
                 SetInterstitial(ADConfig.Ins.InterstitialID);
                 SetRewardedVideo(ADConfig.Ins.RewardedVideoID);
             }
@@ -139,11 +139,11 @@ namespace Dorrimex.AD
         }
 
         /// <summary>
-        /// The callback is not passed on. The result arrives through OnJavaShowRewardedVideo, which
-        /// invokes OnRewardVideo.
+        /// The callback becomes OnRewardVideo, which OnJavaShowRewardedVideo invokes with the result.
         /// </summary>
         public override void ShowRewardedVideo(Action<bool> callback)
         {
+            OnRewardVideo = callback;
             AndroidHelper.Invoke("showRewardedVideo");
         }
         #endregion
