@@ -8,9 +8,11 @@ public class ClickGuideItemView : GuideItem, IPointerClickHandler
 {
     public Identity targetIdentity;
     private Transform target;
+    private bool stopped;
 
     public override void PlayAnim()
     {
+        stopped = false;
         DoAnim();
 
     }
@@ -22,6 +24,9 @@ public class ClickGuideItemView : GuideItem, IPointerClickHandler
     async void DoAnim()
     {
         var go = await Singleton<IdentityManager>.Instance.Get(targetIdentity);
+        // StopAnim may have run while the target was awaited.
+        if (stopped)
+            return;
         base.PlayAnim();
 
         target = go.GetComponent<Transform>();
@@ -43,6 +48,7 @@ public class ClickGuideItemView : GuideItem, IPointerClickHandler
     public override void StopAnim()
     {
         base.StopAnim();
+        stopped = true;
         guideView.clickFinger.gameObject.SetActive(false);
         guideView.maskItem.gameObject.SetActive(false);
     }
