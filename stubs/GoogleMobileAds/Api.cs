@@ -1,5 +1,5 @@
 // Stands in for Google Mobile Ads (GoogleMobileAds.Api; AdPosition and the other types the game
-// ships under 002_Dorrimex/src/GoogleMobileAds stay there). A plain ad service with no network: a
+// ships under src/GoogleMobileAds stay there). A plain ad service with no network: a
 // requested ad loads at once, and a shown ad opens and closes (a rewarded video also starts and
 // rewards), raising those events in that order.
 using System;
