@@ -26,7 +26,7 @@ public class StoreTests : GameTest
         Assert.Equal(2, slots[1].element.Level);
         Assert.Equal(Element.State.Boxing, slots[0].element.state);
         Assert.Equal(Element.SourceType.Buy, slots[0].element.sourceType);
-        // Issue 4: level 1 grows by increase1, the others by increase2.
+        // Level 1 grows by increase1, the others by increase2.
         Assert.Equal(price1 * (1 + state.basicData.increase1), store.GetGoodsByLevel(1).currentPrice, 3);
         Assert.Equal(price2 * (1 + state.basicData.increase2), store.GetGoodsByLevel(2).currentPrice, 3);
     }
