@@ -91,8 +91,7 @@ namespace Dorrimex.AD
         {
             get
             {
-                string re = string.Format("market://details?id={0}", PackageName);
-                return re;
+                return string.Format("market://details?id={0}", PackageName);
             }
         }
         #endregion

@@ -16,8 +16,7 @@ namespace Dorrimex.UI
             // logged.
             if (this.GetModel<StateModel>().MinusDiamond(3))
             {
-                var dispatcher = Dorrimex.Analysis.AnalysisManager.Instance;
-                dispatcher.Event(Dorrimex.Event.AnalysisEvent.DiamondUsed, "Type", "EarningEvent", "Count", 3);
+                Dorrimex.Analysis.AnalysisManager.Instance.Event(Dorrimex.Event.AnalysisEvent.DiamondUsed, "Type", "EarningEvent", "Count", 3);
                 GetReward();
             }
         }
@@ -31,8 +30,7 @@ namespace Dorrimex.UI
 
         public void FreeBuy()
         {
-            var dispatcher = Dorrimex.Analysis.AnalysisManager.Instance;
-            dispatcher.Event(Dorrimex.Event.AnalysisEvent.RewardVideo, "Type", "EarningEvent", "State", "Show");
+            Dorrimex.Analysis.AnalysisManager.Instance.Event(Dorrimex.Event.AnalysisEvent.RewardVideo, "Type", "EarningEvent", "State", "Show");
             Dorrimex.AD.ADManager.Instance.ShowRewardedVideo((v) =>
             {
                 if (v)
