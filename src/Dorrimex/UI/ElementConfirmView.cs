@@ -17,12 +17,12 @@ namespace Dorrimex.UI
         public Text lvLab;
 
         [ListenEventType(RewardEvent.OnAddReward)]
-        public void OnTrigger(RewardData rewards)
+        public void OnTrigger(RewardData reward)
         {
-            if (rewards.type == RewardType.Element)
+            if (reward.type == RewardType.Element)
             {
                 // The reward value is treated as the element level and cast to int.
-                UpdateView((int)rewards.value);
+                UpdateView((int)reward.value);
                 Show();
                 AudioManager.PlayClip(AudioManager.Clip.获得物品);
             }
@@ -30,9 +30,9 @@ namespace Dorrimex.UI
 
         public void UpdateView(int level)
         {
-            var elemt = this.GetConfig<GameConfig.ElemtValue>(level);
-            SpriteConfig.Instance.SetSprite(elemt, icon);
-            nameLab.text = elemt.SanckName;
+            var element = this.GetConfig<GameConfig.ElemtValue>(level);
+            SpriteConfig.Instance.SetSprite(element, icon);
+            nameLab.text = element.SanckName;
             BaseScriptConfig<TextConfig>.Instance.SetLevelText(lvLab, level);
         }
         public void OnClick()
