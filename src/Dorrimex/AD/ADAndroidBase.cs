@@ -48,10 +48,10 @@ namespace Dorrimex.AD
         public void OnJavaShowIntegral(string msg)
         {
             // Expects "code_count". For example, "0_5" gives success true and hit 5. Without an
-            // underscore arr[1] throws, and a non-numeric count throws FormatException.
-            string[] arr = msg.Split('_');
-            bool success = arr[0] == CODE_SUCCESS;
-            int hit = Convert.ToInt32(arr[1]);
+            // underscore parts[1] throws, and a non-numeric count throws FormatException.
+            string[] parts = msg.Split('_');
+            bool success = parts[0] == CODE_SUCCESS;
+            int hit = Convert.ToInt32(parts[1]);
             OnIntegral(success, hit);
         }
 
