@@ -61,24 +61,24 @@ public class ActorFactory : GameBehaviour
 
         Customer customer = new Customer();
 
-        List<GuestVaule> guestVaule = this.GetConfig<GuestVauleCfg>().configs;
+        List<GuestVaule> guestValues = this.GetConfig<GuestVauleCfg>().configs;
         // Weighted pick: with weights 2, 3, 5 and a roll of 4.0, the first is skipped (4 ≥ 2, roll
         // becomes 2), the second is chosen (2 < 3).
-        float totalPro = guestVaule.Sum(a => a.RefreshPro);
+        float totalPro = guestValues.Sum(a => a.RefreshPro);
         float randomPro = UnityEngine.Random.Range(0, totalPro);
         customer.Pos = spwnPos.position;
         customer.blasketId = UnityEngine.Random.Range(0, SpriteConfig.Instance.blaskets.Length);
         GuestVaule guest = null;
-        foreach (GuestVaule vaule in guestVaule)
+        foreach (GuestVaule guestValue in guestValues)
         {
-            if (randomPro < vaule.RefreshPro)
+            if (randomPro < guestValue.RefreshPro)
             {
-                guest = vaule;
+                guest = guestValue;
                 break;
             }
             else
             {
-                randomPro -= vaule.RefreshPro;
+                randomPro -= guestValue.RefreshPro;
             }
         }
         // If the config list is empty or all weights are zero, actorId and moveSpeed stay at their

@@ -10,7 +10,7 @@ public class AutoMergeGuideTrigger : GuideTrigger
 {
     public GameObject btn;
     public GameObject btn2;
-    private bool flag;
+    private bool reachedUnlockLevel;
     private int unlockLv = 2;
 
     protected override void Awake()
@@ -32,11 +32,11 @@ public class AutoMergeGuideTrigger : GuideTrigger
     [ListenEventType(GameEvent.OnElementMaxLevelUpdate)]
     public void OnElementMaxLevelUpdate()
     {
-        // Using == rather than >= means flag is only set by the update that lands exactly on level
-        // 2.
+        // Using == rather than >= means reachedUnlockLevel is only set by the update that lands
+        // exactly on level 2.
         if (GetModel<GameModel>().MaxElementLevel == unlockLv)
         {
-            flag = true;
+            reachedUnlockLevel = true;
         }
     }
 
@@ -58,7 +58,7 @@ public class AutoMergeGuideTrigger : GuideTrigger
 
     private bool CheckTrigger()
     {
-        if (flag && UIManager.CurrentWindow.Type == WindowType.Main)
+        if (reachedUnlockLevel && UIManager.CurrentWindow.Type == WindowType.Main)
         {
             var model = GetModel<GameModel>();
 
@@ -71,20 +71,20 @@ public class AutoMergeGuideTrigger : GuideTrigger
             // Once sorted by level, equal levels sit next to each other, so comparing each
             // neighbour finds a mergeable pair; for example levels 1,3,3 match at index 2.
             list.Sort((a, b) => a.Level.CompareTo(b.Level));
-            var ele = list[0];
+            var previous = list[0];
             for (int i = 1; i < list.Count; i++)
             {
-                if (ele.Level == list[i].Level)
+                if (previous.Level == list[i].Level)
                 {
-                    // flag is cleared before Play so the guide can only start once.
-                    flag = false;
+                    // reachedUnlockLevel is cleared before Play so the guide can only start once.
+                    reachedUnlockLevel = false;
                     btn.gameObject.SetActive(true);
                     btn2.gameObject.SetActive(true);
                     Play();
                     return true;
                 }
 
-                ele = list[i];
+                previous = list[i];
             }
         }
 

@@ -114,8 +114,8 @@ public class AvatarModel : Model
             return;
         }
         // The count includes the default id 1 skin granted in Init.
-        int num = ownedAvatars[(AvatarType)data.Type].Count;
-        if (data.Count > num)
+        int ownedCount = ownedAvatars[(AvatarType)data.Type].Count;
+        if (data.Count > ownedCount)
         {
             return;
         }
@@ -152,8 +152,8 @@ public class AvatarModel : Model
         {
             return false;
         }
-        int num = ownedAvatars[(AvatarType)data.Type].Count;
-        return data.Count <= num;
+        int ownedCount = ownedAvatars[(AvatarType)data.Type].Count;
+        return data.Count <= ownedCount;
     }
 
     /// <summary>

@@ -183,9 +183,9 @@ public class UIBehaviour : GameBehaviour {
         }
 
         var order = baseCanvas.sortingOrder;
-        var canvass = obj.GetComponentsInChildren<Canvas>();
+        var canvases = obj.GetComponentsInChildren<Canvas>();
 
-        foreach (var canvas in canvass) {
+        foreach (var canvas in canvases) {
             // Canvases get consecutive orders in hierarchy order, e.g. base 5 with three canvases
             // gives 6, 7, 8.
             canvas.sortingOrder = ++order;
@@ -195,46 +195,46 @@ public class UIBehaviour : GameBehaviour {
 }
 
 public class Version : IComparable<Version> {
-    int[] num_array;
+    int[] parts;
 
     public Version(string version) {
-        string[] nums = version.Split(new char[] { '.' });
-        num_array = new int[nums.Length];
-        for (var i = 0; i < nums.Length; i++) {
+        string[] partTexts = version.Split(new char[] { '.' });
+        parts = new int[partTexts.Length];
+        for (var i = 0; i < partTexts.Length; i++) {
             // Throws on any part that is not an integer, such as an empty part in "1..2".
-            num_array[i] = int.Parse(nums[i]);
+            parts[i] = int.Parse(partTexts[i]);
         }
     }
 
     public int Length {
         get {
-            if (num_array == null) {
+            if (parts == null) {
                 return 0;
             }
 
-            return num_array.Length;
+            return parts.Length;
         }
     }
 
     public void Add(int index, int count) {
-        if (num_array != null) {
-            num_array[index] += count;
+        if (parts != null) {
+            parts[index] += count;
         }
     }
 
     public void AddLast(int count) {
-        if (num_array != null) {
+        if (parts != null) {
             // Changes only the last part with no carry, e.g. "1.2.9" with 1 becomes "1.2.10".
-            num_array[num_array.Length - 1] += count;
+            parts[parts.Length - 1] += count;
         }
     }
 
     public int CompareTo(Version other) {
-        if (num_array == null) {
+        if (parts == null) {
             return -1;
         }
 
-        if (other.num_array == null) {
+        if (other.parts == null) {
             return 1;
         }
 
@@ -245,11 +245,11 @@ public class Version : IComparable<Version> {
             var a = 0;
             var b = 0;
             if (i < Length) {
-                a = num_array[i];
+                a = parts[i];
             }
 
             if (i < other.Length) {
-                b = other.num_array[i];
+                b = other.parts[i];
             }
 
             var n = (a).CompareTo(b);
@@ -298,9 +298,9 @@ public class Version : IComparable<Version> {
             return string.Empty;
         }
 
-        var v = num_array[0].ToString();
-        for (var i = 1; i < num_array.Length; i++) {
-            v += "." + num_array[i].ToString();
+        var v = parts[0].ToString();
+        for (var i = 1; i < parts.Length; i++) {
+            v += "." + parts[i].ToString();
         }
 
         return v;

@@ -24,10 +24,10 @@ public class BoxTimeSlider : GameBehaviour
     // Update is called once per frame
     void Update()
     {
-        float v = Mathf.Max(0,stateModel.BoxTimer);
+        float timeLeft = Mathf.Max(0,stateModel.BoxTimer);
         // BoxTimer counts down, so 0 gives a full bar; negative values are clamped so the bar
         // never goes past 1.
-        slider.value = 1 - v / stateModel.basicData.GetBoxSpacng;
+        slider.value = 1 - timeLeft / stateModel.basicData.GetBoxSpacng;
     }
 
     [ListenEventType(GameEvent.OnDeleteElement)]

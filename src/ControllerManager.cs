@@ -12,10 +12,10 @@ public class ControllerManager : Singleton<ControllerManager>
     public override void Init()
     {
         base.Init();
-        CreatController();
+        CreateControllers();
     }
 
-    private void CreatController()
+    private void CreateControllers()
     {
         controllers = new Dictionary<Type, Controller>();
         var controllerTypes = GameManager.GetSubTypes<Controller>();

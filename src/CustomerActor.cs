@@ -39,17 +39,17 @@ public class CustomerActor : GameBehaviour, IPointerClickHandler, IPointerEnterH
             actor.transform.localPosition = Vector3.zero;
             animator = actor.GetComponentInChildren<Animator>();
             animator.speed = customer.moveSpeed;
-            Transform[] trans = actor.GetComponentsInChildren<Transform>();
-            foreach (Transform tran in trans)
+            Transform[] children = actor.GetComponentsInChildren<Transform>();
+            foreach (Transform child in children)
             {
-                if (tran.name == "blasket")
+                if (child.name == "blasket")
                 {
-                    blasket = tran.GetComponent<SpriteRenderer>();
+                    blasket = child.GetComponent<SpriteRenderer>();
                     blasket.sprite = SpriteConfig.Instance.GetBlasketSprite(customer);
                 }
-                else if (tran.name == "state")
+                else if (child.name == "state")
                 {
-                    stateSprite = tran.GetComponent<SpriteRenderer>();
+                    stateSprite = child.GetComponent<SpriteRenderer>();
                     UpdateBlasket();
                 }
             }
@@ -125,10 +125,10 @@ public class CustomerActor : GameBehaviour, IPointerClickHandler, IPointerEnterH
             factory.RemoveActor(this);
             return;
         }
-        float dis = Vector3.Distance(actionPoints[customer.posIndex].position, customer.Pos);
+        float distance = Vector3.Distance(actionPoints[customer.posIndex].position, customer.Pos);
         // Arrival tolerance grows with speed so fast customers do not overshoot a point and
         // oscillate; speed 3 allows 0.1 units.
-        if (dis <= customer.moveSpeed / 30)
+        if (distance <= customer.moveSpeed / 30)
         {
             MoveNext();
         }
@@ -149,13 +149,13 @@ public class CustomerActor : GameBehaviour, IPointerClickHandler, IPointerEnterH
         {
             transform.localScale = new Vector3(1, 1, 1);
         }
-        Vector3 inc = dir * customer.moveSpeed * Time.deltaTime * GlobalSpeed;
+        Vector3 step = dir * customer.moveSpeed * Time.deltaTime * GlobalSpeed;
         // Clamps the step so the customer lands on the point instead of passing it.
-        if (inc.magnitude > targetDir.magnitude)
+        if (step.magnitude > targetDir.magnitude)
         {
-            inc = targetDir;
+            step = targetDir;
         }
-        customer.Pos += inc;
+        customer.Pos += step;
         // Depth offset by speed keeps faster customers drawn in front of slower ones on the same
         // path.
         float z = customer.Pos.z - customer.moveSpeed / 100;
