@@ -48,8 +48,7 @@ public class ActorFactory : GameBehaviour
             customer = CreatCustomer();
             this.GetModel<GameModel>().AddCustomer(customer);
         }
-        var obj = Spawn(customerPrefab, transform);
-        CustomerActor actor = obj.GetComponent<CustomerActor>();
+        CustomerActor actor = Spawn(customerPrefab, transform).GetComponent<CustomerActor>();
         actor.SetData(customer, this);
         actors.Add(actor);
         ProfilerSample.EndSample();

@@ -48,8 +48,7 @@ public class AvatarCtr : GameBehaviour
     protected virtual async Task OnItemChange()
     {
         AudioManager.PlayClip(AudioManager.Clip.开箱子);
-        var items = childs;
-        foreach (var item in items)
+        foreach (var item in childs)
         {
             OnUpdateItem(item);
         }

@@ -192,7 +192,6 @@ public class AvatarModel : Model
 
     public GameConfig.AvatarInfo GetAvatarInfo(AvatarType type, int id)
     {
-        var data = Singleton<ConfigManager>.Instance.GetConfig<GameConfig.AvatarInfo>(GetUID(type, id));
-        return data;
+        return Singleton<ConfigManager>.Instance.GetConfig<GameConfig.AvatarInfo>(GetUID(type, id));
     }
 }

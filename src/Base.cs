@@ -154,7 +154,7 @@ public class UIBehaviour : GameBehaviour {
         // Places obj above its base canvas, e.g. base order 10 with layer 1 gives 11. The
         // GraphicRaycaster keeps the overriding canvas clickable.
         canvas.sortingOrder = baseCanvas.sortingOrder + layer;
-        var gra = obj.GetOrAddComponent<GraphicRaycaster>();
+        obj.GetOrAddComponent<GraphicRaycaster>();
         return canvas;
     }
 
@@ -164,7 +164,7 @@ public class UIBehaviour : GameBehaviour {
         canvas.sortingLayerID = layerID;
         canvas.sortingOrder = order;
 
-        var gra = obj.GetOrAddComponent<GraphicRaycaster>();
+        obj.GetOrAddComponent<GraphicRaycaster>();
         return canvas;
     }
 

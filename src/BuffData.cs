@@ -26,8 +26,7 @@ public class BuffData :Base, ISerializable
     {
         get
         {
-            var data = this.GetConfig<GameConfig.BuffVaule>(id);
-            return data;
+            return this.GetConfig<GameConfig.BuffVaule>(id);
         }
     }
 

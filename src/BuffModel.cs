@@ -58,8 +58,7 @@ public class BuffModel : Model
 
     public bool HasBuff(BuffType buffType)
     {
-        var list = this.GetBuffsByType(buffType);
-        return list.Count > 0;
+        return this.GetBuffsByType(buffType).Count > 0;
     }
 
     public void RemoveBuff(int id)
@@ -131,7 +130,6 @@ public class BuffModel : Model
 
     public List<BuffData> GetBuffsByType(BuffType type)
     {
-        var list = buffs.Where(a => a.Value.Vo.BuffKind == (int)type).Select(a => a.Value).ToList();
-        return list;
+        return buffs.Where(a => a.Value.Vo.BuffKind == (int)type).Select(a => a.Value).ToList();
     }
 }
