@@ -169,7 +169,7 @@ public class DIY_ShopItemView : GameBehaviour, IPointerClickHandler
                 {
                     buyType_image.sprite = buyTypeSprites[avatarInfo.BuyType];
                     // PriceTextCtr receives 0 for coins and 1 for any other BuyType.
-                    price_Text.GetComponent<PriceTextCtr>().SetValue((StoreModel.BuyType)(avatarInfo.BuyType == 0 ? 0 : 1), avatarInfo.Price);
+                    price_Text.GetComponent<PriceTextCtr>().SetValue(avatarInfo.BuyType == 0 ? StoreModel.BuyType.Glod : StoreModel.BuyType.Dimond, avatarInfo.Price);
                 }
             }
 
