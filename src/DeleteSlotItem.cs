@@ -8,7 +8,7 @@ public class DeleteSlotItem : GameBehaviour, IDropable
     public Animator animator;
     
     private RectTransform rectTransform;
-    private bool isdrag;
+    private bool isDragging;
     private Vector3[] corners = new Vector3[4];
     private List<RaycastResult> raycastResults = new List<RaycastResult>();
 
@@ -37,13 +37,13 @@ public class DeleteSlotItem : GameBehaviour, IDropable
     [ListenEventType(InputEvent.OnBeginDrag)]
     public void OnBeginDrag()
     {
-        isdrag = true;
+        isDragging = true;
     }
 
     [ListenEventType(InputEvent.OnEndDrag)]
     public void OnEndDrag()
     {
-        isdrag = false;
+        isDragging = false;
     }
     
     /// <summary>
@@ -55,7 +55,7 @@ public class DeleteSlotItem : GameBehaviour, IDropable
         if (!animator)
             return;
 
-        if (isdrag)
+        if (isDragging)
         {
             PointerEventData eventData = DragableComponent.currentEventData;
             // Without current drag data the lid keeps its last state.
