@@ -21,8 +21,8 @@ public class EarningView : GameBehaviour
     [ListenAllEvent(typeof(BuffEvent))]
     void UpdateView()
     {
-        double earningpreSecond = this.GetModel<GameModel>().GetCurrentEarningPreSecond();
-        string earningValue = Extend.NumberToString(earningpreSecond);
+        double earningPerSecond = this.GetModel<GameModel>().GetCurrentEarningPreSecond();
+        string earningValue = Extend.NumberToString(earningPerSecond);
         // Draws the amount and the "/sec" suffix in two separate colours.
         text.text = Extend.ToHtmlColorStr("$ " + earningValue, color1) + Extend.ToHtmlColorStr(" /sec", color2);
     }

@@ -51,7 +51,7 @@ public class FingerReminder : GameBehaviour
             // Once the idle time has passed, hints are checked again about once a second rather
             // than every frame.
             timer += 1;
-            if (!CheckMearge())
+            if (!CheckMerge())
                 CheckPutOn();
         }
 
@@ -59,7 +59,7 @@ public class FingerReminder : GameBehaviour
             clickFinger.transform.position = actor.transform.position + clickOffset;
     }
 
-    private bool CheckMearge()
+    private bool CheckMerge()
     {
         // Returning true while the animation plays keeps CheckPutOn from replacing the current
         // hint.

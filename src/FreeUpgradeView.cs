@@ -86,9 +86,9 @@ public class FreeUpgradeView : UIWindow
 
     void SetElementInfo(int level, Image image, Text name, Text lv)
     {
-        var elemt = this.GetConfig<GameConfig.ElemtValue>(level);
-        SpriteConfig.Instance.SetSprite(elemt, image);
-        name.text = elemt.SanckName;
+        var elementValue = this.GetConfig<GameConfig.ElemtValue>(level);
+        SpriteConfig.Instance.SetSprite(elementValue, image);
+        name.text = elementValue.SanckName;
         lv.text = "LV." + level;
     }
 

@@ -61,7 +61,7 @@ public class GameController : Controller
     {
         this.UpdateBoxReward(deltaTime);
         this.UpdateTableSlot(deltaTime);
-        this.UpdatElement(deltaTime);
+        this.UpdateElement(deltaTime);
         this.UpdateCustomer(deltaTime);
     }
 
@@ -102,7 +102,7 @@ public class GameController : Controller
     /// <summary>
     /// Element timers only advance while the main window is showing.
     /// </summary>
-    private void UpdatElement(float deltaTime)
+    private void UpdateElement(float deltaTime)
     {
         if (UIManager.CurrentWindowType != WindowType.Main)
         {

@@ -31,18 +31,18 @@ public class GameManager : GameBehaviour
     /// </summary>
     public static List<Type> GetSubTypes<T>()
     {
-        var runer = new List<Type>();
+        var subTypes = new List<Type>();
         var baseType = typeof(T);
 
         foreach (var type in types)
         {
             if (type.IsSubclassOf(baseType))
             {
-                runer.Add(type);
+                subTypes.Add(type);
             }
         }
 
-        return runer;
+        return subTypes;
     }
     #endregion 基础
 
@@ -80,11 +80,11 @@ public class GameManager : GameBehaviour
             isNeedOldVersionGuide = SerializeManager.Instance.LoadData();
         }
 
-        string guildID = "StartGuide";       
+        string guideID = "StartGuide";       
         // If the start guide is unfinished and a saved version exists, all models are reset so the
         // tutorial restarts on fresh data. Otherwise, if LoadData flagged an old version, the
         // guide is marked finished instead.
-        if (!GetModel<GuideModel>().IsFinished(guildID))
+        if (!GetModel<GuideModel>().IsFinished(guideID))
         {
             if (SerializeManager.Instance.Version != string.Empty)
             {
@@ -93,7 +93,7 @@ public class GameManager : GameBehaviour
             }
             else if(isNeedOldVersionGuide)
             {
-                GetModel<GuideModel>().FinshGuide(guildID);
+                GetModel<GuideModel>().FinshGuide(guideID);
                 Log("旧版新手引导未完成，标记完成！");
             }
         }
