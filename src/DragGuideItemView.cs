@@ -32,8 +32,8 @@ public class DragGuideItemView : GuideItem
         }
         if (!end)
         {
-            var dragGo = await Singleton<IdentityManager>.Instance.Get(endID);
-            end = dragGo.transform;
+            var dropGo = await Singleton<IdentityManager>.Instance.Get(endID);
+            end = dropGo.transform;
         }
         // StopAnim may have run while a target was awaited.
         if (stopped)

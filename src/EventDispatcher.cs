@@ -115,8 +115,8 @@ public class EventDispatcher
                 continue;
             }
 
-            var destroyed = listener.target as UnityEngine.Object;
-            if (listener.target is UnityEngine.Object && !destroyed)
+            var unityObject = listener.target as UnityEngine.Object;
+            if (listener.target is UnityEngine.Object && !unityObject)
             {
                 RemoveAllListener(listener.target);
                 continue;

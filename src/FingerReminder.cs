@@ -87,10 +87,10 @@ public class FingerReminder : GameBehaviour
             return false;
         var endpos = emptyslot.transform.position;
         // The highest-level idle table element is suggested for the empty shelf slot.
-        var ele = gameModel.tableElements.Values.Where(e => e.state == Element.State.Idle).OrderByDescending(e => e.Level);
-        if (ele.Count() <= 0)
+        var idleElements = gameModel.tableElements.Values.Where(e => e.state == Element.State.Idle).OrderByDescending(e => e.Level);
+        if (idleElements.Count() <= 0)
             return false;
-        var element = ele.First();
+        var element = idleElements.First();
         if (element == null)
             return false;
         var tableslot = tableSlotItemController.FindTableSlotByElement(element);

@@ -379,14 +379,14 @@ public class GameController : Controller
     [ListenEventType(InputEvent.AutoMerge)]
     void AutoMerge()
     {
-        var element = this.gameModel.FindCanMergeElement();
-        if (element == null)
+        var pair = this.gameModel.FindCanMergeElement();
+        if (pair == null)
         {
             Dispatch(GameEvent.ErrorMessage, ErrorMessageType.NoElementToMerge);
             return;
         }
-        // The pair comes in slot order; element[0] gets the merged result.
-        this.MergeElement(element[1], element[0]);
-        AnalysisManager.Instance.Event("AutoMerge", "Level", element[0].Level);
+        // The pair comes in slot order; pair[0] gets the merged result.
+        this.MergeElement(pair[1], pair[0]);
+        AnalysisManager.Instance.Event("AutoMerge", "Level", pair[0].Level);
     }
 }

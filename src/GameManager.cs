@@ -102,7 +102,7 @@ public class GameManager : GameBehaviour
         var resourcesManager = ResourcesManager.Instance;
         var poolSpawnManager = PoolSpawnManager.Instance;
 
-        var shopController = ControllerManager.Instance;
+        var controllerManager = ControllerManager.Instance;
     }
 
     void Update()

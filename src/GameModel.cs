@@ -41,8 +41,8 @@ public class GameModel : Model
         // Shelf positions run from 0 to 5; returns -1 when all six are taken.
         for (int i = 0; i < 6; i++)
         {
-            Shelf puzzleItem = shelfes.Find(a => a.pos == i);
-            if (puzzleItem == null)
+            Shelf shelf = shelfes.Find(a => a.pos == i);
+            if (shelf == null)
             {
                 return i;
             }
@@ -104,9 +104,9 @@ public class GameModel : Model
 
     public ShelfSlot FindShelfSlotByElement(Element element)
     {
-        foreach (var Shelf in shelfes)
+        foreach (var shelf in shelfes)
         {
-            foreach (var slot in Shelf.shelfSlots)
+            foreach (var slot in shelf.shelfSlots)
             {
                 if (slot.element == element)
                 {
@@ -119,9 +119,9 @@ public class GameModel : Model
 
     public ShelfSlot FindEmptyShelfSlot()
     {
-        foreach (var Shelf in shelfes)
+        foreach (var shelf in shelfes)
         {
-            foreach (var slot in Shelf.shelfSlots)
+            foreach (var slot in shelf.shelfSlots)
             {
                 if (!slot.isLock && slot.element == null)
                 {
