@@ -65,14 +65,14 @@ public class DragableComponent : GameBehaviour, IBeginDragHandler, IDragHandler,
         }
         for (int i = 0; i < raycastResults.Count; i++)
         {
-            GameObject obj = raycastResults[i].gameObject;
+            GameObject hitObject = raycastResults[i].gameObject;
             // Skips the dragged object itself so it cannot be dropped onto itself; the first other
             // hit with IDropable wins.
-            if (obj == gameObject)
+            if (hitObject == gameObject)
             {
                 continue;
             }
-            IDropable drop = obj.GetComponent<IDropable>() ;
+            IDropable drop = hitObject.GetComponent<IDropable>() ;
             if (drop == null)
             {
                 continue;

@@ -38,11 +38,11 @@ public class EarningTextView : GameBehaviour
     {
         // Each call spawns its own text, so several earnings can float at once; each one is
         // despawned when its one-second move ends.
-        GameObject obj = Spawn(prefab.gameObject, transform);
-        obj.transform.SetParent(transform);
-        obj.transform.position = startPos.position;
-        obj.gameObject.SetActive(true);
-        Text text = obj.GetComponent<Text>();
+        GameObject textObject = Spawn(prefab.gameObject, transform);
+        textObject.transform.SetParent(transform);
+        textObject.transform.position = startPos.position;
+        textObject.gameObject.SetActive(true);
+        Text text = textObject.GetComponent<Text>();
         text.text = Extend.NumberToString(value, true);
 
         // Zero counts as a gain and takes the add colour.
@@ -54,9 +54,9 @@ public class EarningTextView : GameBehaviour
         {
             text.color = minus;
         }
-        obj.transform.DOMove(endPos.position, 1).OnComplete(() =>
+        textObject.transform.DOMove(endPos.position, 1).OnComplete(() =>
         {
-            DeSpawn(obj);
+            DeSpawn(textObject);
         });
 
         dOTweenAnimation.DORestart();

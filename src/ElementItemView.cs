@@ -35,9 +35,9 @@ public class ElementItemView : UIBehaviour, IPointerClickHandler
 
     GameObject dragEffect;
 
-    Sequence sequence;
+    Sequence mergeSequence;
 
-    Sequence sequence2;
+    Sequence openBoxSequence;
 
     protected override void Awake()
     {
@@ -132,9 +132,9 @@ public class ElementItemView : UIBehaviour, IPointerClickHandler
         }
 
         //重置一下动画
-        if (sequence != null && sequence.IsPlaying())
+        if (mergeSequence != null && mergeSequence.IsPlaying())
         {
-            sequence.Complete();
+            mergeSequence.Complete();
         }
 
         snacksImage.transform.parent.gameObject.SetActive(true);
@@ -147,7 +147,7 @@ public class ElementItemView : UIBehaviour, IPointerClickHandler
     /// In the Idle state a level change plays the merge animation. In any other state only the icon
     /// and text are refreshed.
     /// </summary>
-    void OnLevelChange(int v1, int v2)
+    void OnLevelChange(int oldLevel, int newLevel)
     {
         if (element == null)
         {
@@ -158,18 +158,18 @@ public class ElementItemView : UIBehaviour, IPointerClickHandler
         {
             // If the box opening is still playing, complete it first so the box visuals don't
             // overlap the merge.
-            if (sequence2 != null && sequence2.IsPlaying())
+            if (openBoxSequence != null && openBoxSequence.IsPlaying())
             {
-                sequence2.Complete();
+                openBoxSequence.Complete();
                 UpdateState();
             }
             // The sequence is built once with auto kill off, then restarted on later merges. The
             // callbacks read element at play time, so they always use the current element.
-            if (sequence == null)
+            if (mergeSequence == null)
             {
-                sequence = DOTween.Sequence();
-                sequence.SetAutoKill(false);
-                sequence.AppendCallback(() =>
+                mergeSequence = DOTween.Sequence();
+                mergeSequence.SetAutoKill(false);
+                mergeSequence.AppendCallback(() =>
                 {
                     // Config lookup is zero based by level, so level 3 reads entry 2.
                     var vo = this.GetConfig<GameConfig.ElemtValue>(element.Level - 1);
@@ -181,9 +181,9 @@ public class ElementItemView : UIBehaviour, IPointerClickHandler
                     snacksImage.transform.parent.gameObject.SetActive(false);
                 });
                 //动画表现3
-                sequence.Append(leftAnim.transform.DOLocalMoveX(-80, 0.2f).SetLoops(2, LoopType.Yoyo));
-                sequence.Join(rightAnim.transform.DOLocalMoveX(80, 0.2f).SetLoops(2, LoopType.Yoyo));
-                sequence.AppendCallback(() =>
+                mergeSequence.Append(leftAnim.transform.DOLocalMoveX(-80, 0.2f).SetLoops(2, LoopType.Yoyo));
+                mergeSequence.Join(rightAnim.transform.DOLocalMoveX(80, 0.2f).SetLoops(2, LoopType.Yoyo));
+                mergeSequence.AppendCallback(() =>
                 {
                     leftAnim.enabled = false;
                     rightAnim.enabled = false;
@@ -198,11 +198,11 @@ public class ElementItemView : UIBehaviour, IPointerClickHandler
                     AudioManager.PlayClip(AudioManager.Clip.合成);
                 });
                 //动画表现4
-                sequence.Append(snacksImage.transform.parent.DOScale(1.2f, 0.2f).SetLoops(2, LoopType.Yoyo));
+                mergeSequence.Append(snacksImage.transform.parent.DOScale(1.2f, 0.2f).SetLoops(2, LoopType.Yoyo));
             }
             else
             {
-                sequence.Restart(true);
+                mergeSequence.Restart(true);
             }
         }
         else
@@ -212,34 +212,34 @@ public class ElementItemView : UIBehaviour, IPointerClickHandler
     }
 
     /// <summary>
-    /// v1 is the previous state. Leaving Boxing plays the box punch once and then shows the
+    /// oldState is the previous state. Leaving Boxing plays the box punch once and then shows the
     /// element. Every other change updates the view directly.
     /// </summary>
-    void OnStateChange(Element.State v1, Element.State v2)
+    void OnStateChange(Element.State oldState, Element.State newState)
     {
         //动画表现5
-        if (v1 == Element.State.Boxing)
+        if (oldState == Element.State.Boxing)
         {
-            if (sequence2 == null)
+            if (openBoxSequence == null)
             {
-                sequence2 = DOTween.Sequence();
-                sequence2.SetAutoKill(false);
-                sequence2.AppendCallback(() =>
+                openBoxSequence = DOTween.Sequence();
+                openBoxSequence.SetAutoKill(false);
+                openBoxSequence.AppendCallback(() =>
                 {
                     boxingObj.gameObject.SetActive(true);
                     dragItem.gameObject.SetActive(false);
                     backImage.gameObject.SetActive(false);
                     AudioManager.PlayClip(AudioManager.Clip.开箱子);
                 });
-                sequence2.Append(boxingObj.transform.DOPunchPosition(new Vector3(50, 0, 0), 0.25f, 50, 1));
-                sequence2.AppendCallback(() =>
+                openBoxSequence.Append(boxingObj.transform.DOPunchPosition(new Vector3(50, 0, 0), 0.25f, 50, 1));
+                openBoxSequence.AppendCallback(() =>
                 {
                     UpdateState();
                 });
             }
             else
             {
-                sequence2.Restart(true);
+                openBoxSequence.Restart(true);
             }
         }
         else
@@ -296,12 +296,12 @@ public class ElementItemView : UIBehaviour, IPointerClickHandler
     /// merge hint. The end of the drag clears it.
     /// </summary>
     [ListenEventType(InputEvent.OnBeginDrag, 0)]
-    void OnElementBeginDrag(Element _food)
+    void OnElementBeginDrag(Element draggedElement)
     {
-        if(element != null && element != _food)
+        if(element != null && element != draggedElement)
         {
             //是否相同&&是否空闲
-            if (_food.Level == element.Level && element.state == Element.State.Idle)
+            if (draggedElement.Level == element.Level && element.state == Element.State.Idle)
             {
                 if (warningObj)
                 {
@@ -312,7 +312,7 @@ public class ElementItemView : UIBehaviour, IPointerClickHandler
     }
 
     [ListenEventType(InputEvent.OnEndDrag, 0)]
-    void OnElementEndDrag(Element _food)
+    void OnElementEndDrag(Element draggedElement)
     {
         if (warningObj)
         {

@@ -10,14 +10,14 @@ public class FloorActor : GameBehaviour, IDropable
     public bool OnDrop(GameObject obj, PointerEventData eventData)
     {
 
-        var eI = obj.GetComponent<ElementItemView>();
+        var elementItem = obj.GetComponent<ElementItemView>();
         //把元素放在货架齐
-        if (eI)
+        if (elementItem)
         {
             var shelfSlot = this.GetModel<GameModel>().FindEmptyShelfSlot();
             if (shelfSlot != null)
             {
-                eI.MoveToShelfSlot(shelfSlot);
+                elementItem.MoveToShelfSlot(shelfSlot);
             }
         }
         return false;

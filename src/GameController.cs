@@ -44,14 +44,14 @@ public class GameController : Controller
 
     void SetDefaultValue()
     {
-        var val = this.GetConfig<BasicDate>(1);
+        var basicData = this.GetConfig<BasicDate>(1);
         //默认格子
-        for (int i = 0; i < val.DefaultField; i++)
+        for (int i = 0; i < basicData.DefaultField; i++)
         {
             this.gameModel.AddTableSlot();
         }
         //默认架子
-        for (int i = 0; i < val.DefaultShelf; i++)
+        for (int i = 0; i < basicData.DefaultShelf; i++)
         {
             this.gameModel.AddShelfSlot();
         }
@@ -79,8 +79,8 @@ public class GameController : Controller
             {
                 this.stateModel.BoxTimer = this.stateModel.basicData.GetBoxSpacng;
                 // Box level comes from the config for the highest level reached, never below 1.
-                int value = Mathf.Max(1, this.GetConfig<BoxValue>(gameModel.MaxElementLevel).PaperBoxReward);
-                Element element = new Element { Level = value, state = Element.State.Boxing, sourceType = Element.SourceType.Normal };
+                int boxLevel = Mathf.Max(1, this.GetConfig<BoxValue>(gameModel.MaxElementLevel).PaperBoxReward);
+                Element element = new Element { Level = boxLevel, state = Element.State.Boxing, sourceType = Element.SourceType.Normal };
                 this.gameModel.AddElementToQueue(element);
                 AnalysisManager.Instance.Event("SnackOutput", "Type", "CustomerGift", "Level", element.Level, "DiamondUsed", 0);
             }
@@ -179,8 +179,8 @@ public class GameController : Controller
     void OnCustomerOut(Customer customer)
     {
         var buffmodel = this.GetModel<BuffModel>();
-        var val = buffmodel.GetValueByType(BuffModel.BuffType.EarningsMultiplied);
-        var cost = customer.cost * val;
+        var earningsMultiplier = buffmodel.GetValueByType(BuffModel.BuffType.EarningsMultiplied);
+        var cost = customer.cost * earningsMultiplier;
         if (cost > 0)
         {
             this.stateModel.AddMoney(cost);

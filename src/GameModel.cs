@@ -189,10 +189,10 @@ public class GameModel : Model
     /// </summary>
     public double GetOffLineEarningSpeed()
     {
-        int num = 0;
+        int slotCount = 0;
         foreach (var shelf in this.shelfes)
         {
-            num += shelf.shelfSlots.Count;
+            slotCount += shelf.shelfSlots.Count;
         }
         List<Element> list = this.tableElements.Values.ToList();
         list.Sort((a, b) =>
@@ -200,7 +200,7 @@ public class GameModel : Model
             return b.Level.CompareTo(a.Level);
         });
         List<Element> sells = new List<Element>();
-        for (int i = 0; i < list.Count && i < num; i++)
+        for (int i = 0; i < list.Count && i < slotCount; i++)
         {
             sells.Add(list[i]);
         }
