@@ -20,8 +20,7 @@ public class DragEndGuideTrigger : MonoBehaviour, IDropable
 
         for (int i = 0; i < raycastResults.Count; i++)
         {
-            var rr = raycastResults[i];
-            var go = rr.gameObject;
+            var go = raycastResults[i].gameObject;
 
             if (go == gameObject)
                 continue;

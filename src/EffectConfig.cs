@@ -50,38 +50,32 @@ public class EffectConfig : BaseScriptConfig<EffectConfig>
 
     public GameObject DragElementEffect(Transform parent)
     {
-        var go = PlayEffect(dragElement, parent);
-        return go;
+        return PlayEffect(dragElement, parent);
     }
 
     public GameObject BoxBornEffect(Transform parent)
     {
-        var go = PlayEffect(boxBorn, parent);
-        return go;
+        return PlayEffect(boxBorn, parent);
     }
 
     public GameObject MergeEffect(Transform parent)
     {
-        var go = PlayEffect(merge, parent);
-        return go;
+        return PlayEffect(merge, parent);
     }
 
     public GameObject ExpEffect(Transform parent)
     {
-        var go = PlayEffect(expPar, parent);
-        return go;
+        return PlayEffect(expPar, parent);
     }
 
     public GameObject ExpUpEffect(Transform parent)
     {
-        var go = PlayEffect(expUp, parent);
-        return go;
+        return PlayEffect(expUp, parent);
     }
 
     public GameObject PutOnEffect(Transform parent)
     {
-        var go = PlayEffect(putOn, parent);
-        return go;
+        return PlayEffect(putOn, parent);
     }
 
 

@@ -18,8 +18,7 @@ public class EventManager : Singleton<EventManager>
     /// </summary>
     public EventDispatcher GetDispatcher<T>()
     {
-        Type type = typeof(T);
-        return GetDispatcher(type);
+        return GetDispatcher(typeof(T));
     }
 
     public EventDispatcher GetDispatcher(Type type)

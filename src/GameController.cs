@@ -157,8 +157,7 @@ public class GameController : Controller
     public void UpdateCustomSpeed()
     {
         var sellingElements = gameModel.GetSellingElements();
-        float value = sellingElements.Sum(a=>a.Vo.GuestReflash);
-        speedFactor = value;
+        speedFactor = sellingElements.Sum(a=>a.Vo.GuestReflash);
     }
 
     /// <summary>
@@ -171,8 +170,7 @@ public class GameController : Controller
     public void UpdateCustomTimeSpeed()
     {
         float value = this.GetModel<BuffModel>().GetValueByType(BuffModel.BuffType.SpeedMultiplied);
-        float factor = Mathf.Max(1, value);
-        this.buffFactor = factor;
+        this.buffFactor = Mathf.Max(1, value);
     }
 
     [ListenEventType(GameEvent.OnCustomerOut)]
