@@ -15,7 +15,7 @@ public class EarningsRateView : GameBehaviour
     void OnValueUpdate()
     {
         // Adds 1 to the rate before display; a stored rate of 0.5 shows as 1.5.
-        float value = (float)this.GetModel<TechnologyModel>().GetCurEarningsRate() + 1;
+        float value = this.GetModel<TechnologyModel>().GetCurEarningsRate() + 1;
         text.text = Extend.RateToString(value);
     }
 }
