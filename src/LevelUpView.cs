@@ -66,12 +66,12 @@ public class LevelUpView : UIWindow
         var index = curLv / levelRange; //当前段数 
 
         var start = index * levelRange; //起点等级
-        // The last band is cut short at list.Count, so totle can be less than levelRange.
+        // The last band is cut short at list.Count, so total can be less than levelRange.
         var end = Mathf.Min(list.Count, (index + 1) * levelRange); //结束等级
-        var totle = end - start;
+        var total = end - start;
         var cur = curLv - start;
 
-        var value = cur / (float) totle;
+        var value = cur / (float) total;
 
         slider.value = value;
         SetLevelText(startLevel, start);
@@ -84,7 +84,7 @@ public class LevelUpView : UIWindow
             var config = GetConfig<LevelValue>(i);
             if (config.DiamondsReward>0)
             {
-                var delta = (i - start) / (float) totle;
+                var delta = (i - start) / (float) total;
 
                 var pos = Vector3.Lerp(startPos.position, endPos.position, delta);
                 var re = Instantiate(rewardPoint, pointRoot);

@@ -73,7 +73,7 @@ public class ModelManager : Singleton<ModelManager>, ISerializable
         dic.Add(typeof(T), model);
     }
 
-    private void CreatModels()
+    private void CreateModels()
     {
         dic = new Dictionary<Type, Model>();
         var modelTypes = GameManager.GetSubTypes<Model>();

@@ -8,7 +8,7 @@ public class MoveController : MonoBehaviour
     /// <summary>
     /// Negative x scale is the right-facing pose, matching CustomerActor.
     /// </summary>
-    Vector3 rigth = new Vector3(-1, 1, 1);
+    Vector3 right = new Vector3(-1, 1, 1);
     Vector3 left = new Vector3(1, 1, 1);
 
     public void MoveToPos(Vector3 pos)
@@ -29,7 +29,7 @@ public class MoveController : MonoBehaviour
             }
             Vector3 targetDir = targetPos - transform.position;
             Vector3 dir = targetDir.normalized;
-            transform.localScale = dir.x > 0 ? rigth : left;
+            transform.localScale = dir.x > 0 ? right : left;
 
             Vector3 inc = dir * Speed * Time.deltaTime;
             if (inc.magnitude > targetDir.magnitude)

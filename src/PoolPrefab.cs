@@ -14,7 +14,7 @@ public class PoolPrefab : GameBehaviour
     {
         Prefab = prefab;
         // Init creates one instance up front.
-        CreatPrefab();
+        CreatePrefab();
     }
 
     public GameObject Spawn(Transform parent)
@@ -27,9 +27,9 @@ public class PoolPrefab : GameBehaviour
         }
         else
         {
-            ret = CreatPrefab();
+            ret = CreatePrefab();
         }
-        // CreatPrefab also adds to the list, so both branches remove the returned object here.
+        // CreatePrefab also adds to the list, so both branches remove the returned object here.
         prefabs.Remove(ret);
 
         // With no parent, the object stays under the pool.
@@ -66,7 +66,7 @@ public class PoolPrefab : GameBehaviour
         prefabs.Add(obj);
     }
 
-    GameObject CreatPrefab()
+    GameObject CreatePrefab()
     {
         var obj = Instantiate(Prefab, transform);
         obj.transform.SetParent(transform);

@@ -244,14 +244,14 @@ public class RewardController : Controller
     {
         DateTime nextDate = GetNextDateAtHour(hours);
         TimeSpan time = nextDate - TimeManager.Now;
-        double secodn = time.TotalSeconds;
+        double seconds = time.TotalSeconds;
         // Estimated earnings until that hour. For example, at 10 per second, 2 hours ahead gives
         // 72000. Nothing is scheduled when the speed is zero.
-        double reward = gameModel.GetOffLineEarningSpeed() * secodn;
+        double reward = gameModel.GetOffLineEarningSpeed() * seconds;
         if (reward>0)
         {
             string text = string.Format("Hey, boss, the store has earned {0}. Please come back soon!", Extend.NumberToString(reward));
-            LocalNotify.Instance.RegisterScheduleNotification((int)secodn, text, "Hi, shopkeeper!", "Ting Ting!!!");
+            LocalNotify.Instance.RegisterScheduleNotification((int)seconds, text, "Hi, shopkeeper!", "Ting Ting!!!");
         }
     }
 

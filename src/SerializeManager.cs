@@ -114,10 +114,10 @@ public class SerializeManager : Singleton<SerializeManager>
         var senum = info.GetEnumerator();
         while (senum.MoveNext())
         {
-            var fileds = variables.Where(f => f.Value[0].name == senum.Current.Name).ToList();
-            if (fileds.Count > 0)
+            var fields = variables.Where(f => f.Value[0].name == senum.Current.Name).ToList();
+            if (fields.Count > 0)
             {
-                var val = fileds.First();
+                var val = fields.First();
                 val.Key.SetValue(obj, senum.Value);
                 if (val.Value[0].deprecated)
                 {

@@ -36,9 +36,9 @@ public class ShelfItemView : GameBehaviour
     {
         int total = 0;
 
-        var shelfes = this.GetModel<GameModel>().shelfes;
+        var shelves = this.GetModel<GameModel>().shelfes;
 
-        foreach (var shelf in shelfes)
+        foreach (var shelf in shelves)
         {
             foreach (var ss in shelf.shelfSlots)
             {
