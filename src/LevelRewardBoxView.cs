@@ -33,7 +33,7 @@ public class LevelRewardBoxView : UIBehaviour
     /// Set when a level reward is taken while diamonds remain, so the box flight plays when the
     /// main window comes back.
     /// </summary>
-    bool flag;
+    bool hasPendingAnim;
     [ListenEventType(GameStateEvent.OnGetLevelReward, -10)]
     void OnGetLevelReward()
     {
@@ -41,7 +41,7 @@ public class LevelRewardBoxView : UIBehaviour
         if (model.levelDiamonds.Count > 0)
         {
             anim.Play();
-            flag = true;
+            hasPendingAnim = true;
         }
         else
         {
@@ -52,9 +52,9 @@ public class LevelRewardBoxView : UIBehaviour
     [ListenEventType(UIEvent.OnCurrentUIChange, -10)]
     void OnOpenView(UIWindow window)
     {
-        if (window.Type == WindowType.Main && flag)
+        if (window.Type == WindowType.Main && hasPendingAnim)
         {
-            flag = false;
+            hasPendingAnim = false;
 
             // Resets the box to start first, because the last run left it at the end position.
             box.position = start.position;

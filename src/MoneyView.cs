@@ -30,13 +30,13 @@ public class MoneyView : GameBehaviour
         }
     }
 
-    bool flag;
+    bool hasPendingAnim;
     [ListenEventType(InputEvent.ConfirmReward)]
     void OnConfirmReward(RewardData reward)
     {
         if (reward.type == RewardType.Glod && collectCoinsAnimtor)
         {
-            flag = true;
+            hasPendingAnim = true;
         }
     }
 
@@ -46,9 +46,9 @@ public class MoneyView : GameBehaviour
     [ListenEventType(UIEvent.OnCurrentUIChange, -199)]
     void OnOpenView(UIWindow window)
     {
-        if (collectCoinsAnimtor && window.Type == WindowType.Main && flag)
+        if (collectCoinsAnimtor && window.Type == WindowType.Main && hasPendingAnim)
         {
-            flag = false;
+            hasPendingAnim = false;
 
             // Shares the "CollectCoinsAnimtor" queue with DiamondView, so the coin and diamond
             // animations play one after the other.
