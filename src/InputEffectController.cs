@@ -50,8 +50,8 @@ public class InputEffectController : MonoBehaviour
 
     void OnClick()
     {
-        var en = BaseScriptConfig<EffectConfig>.Instance.PlayEffect(BaseScriptConfig<EffectConfig>.Instance.click, transform);
-        en.transform.position = curPos;
+        var clickEffect = BaseScriptConfig<EffectConfig>.Instance.PlayEffect(BaseScriptConfig<EffectConfig>.Instance.click, transform);
+        clickEffect.transform.position = curPos;
     }
 
     void OnPress()

@@ -87,10 +87,10 @@ public class LevelUpView : UIWindow
                 var delta = (i - start) / (float) total;
 
                 var pos = Vector3.Lerp(startPos.position, endPos.position, delta);
-                var re = Instantiate(rewardPoint, pointRoot);
-                re.transform.position = pos;
-                SetLevelText(re.GetComponentInChildren<Text>(), i);
-                re.SetActive(true);
+                var point = Instantiate(rewardPoint, pointRoot);
+                point.transform.position = pos;
+                SetLevelText(point.GetComponentInChildren<Text>(), i);
+                point.SetActive(true);
             }
         }
     }

@@ -22,9 +22,9 @@ public class PoolSpawnManager : Singleton<PoolSpawnManager>
                 Object.DontDestroyOnLoad(root);
             }
 
-            var obj = new GameObject(prefab.name);
-            obj.transform.SetParent(root.transform);
-            pool = obj.AddComponent<PoolPrefab>();
+            var poolObject = new GameObject(prefab.name);
+            poolObject.transform.SetParent(root.transform);
+            pool = poolObject.AddComponent<PoolPrefab>();
             pool.Init(prefab);
             pools[prefab] = pool;
         }

@@ -29,11 +29,11 @@ public class PriceTextCtr : MonoBehaviour
     {
         Init();
         var stateModel = Singleton<ModelManager>.Instance.GetModel<StateModel>();
-        string v = string.Empty;
+        string valueText = string.Empty;
         switch (type)
         {
             case StoreModel.BuyType.Glod:
-                v = Extend.NumberToString(value);
+                valueText = Extend.NumberToString(value);
                 if (setColor)
                 {
                     // The double is truncated into a BigInteger so it can be compared with the
@@ -49,7 +49,7 @@ public class PriceTextCtr : MonoBehaviour
                 }
                 break;
             case StoreModel.BuyType.Dimond:
-                v = value.ToString();
+                valueText = value.ToString();
                 if (setColor)
                 {
                     if (stateModel.Diamond.Value >= value)
@@ -63,7 +63,7 @@ public class PriceTextCtr : MonoBehaviour
                 }
                 break;
             default:
-                v = value.ToString();
+                valueText = value.ToString();
                 break;
         }
         // With colouring off, any red left from an earlier call is cleared.
@@ -71,6 +71,6 @@ public class PriceTextCtr : MonoBehaviour
         {
             text.color = color;
         }
-        text.text = v;
+        text.text = valueText;
     }
 }

@@ -33,11 +33,11 @@ public class QuickBuyItem : View
     {
         // The quick-buy level comes from the box config for the highest element level reached.
         var boxValue = this.GetConfig<GameConfig.BoxValue>(gameModel.MaxElementLevel);
-        int quick = boxValue.QuickBuy;
-        price.text = "$" + Extend.NumberToString(storeModel.GetGoodsByLevel(quick).currentPrice);
-        level.text = "Lv." + quick;
+        int quickBuyLevel = boxValue.QuickBuy;
+        price.text = "$" + Extend.NumberToString(storeModel.GetGoodsByLevel(quickBuyLevel).currentPrice);
+        level.text = "Lv." + quickBuyLevel;
 
-        var data = this.GetConfig<GameConfig.ElemtValue>(quick);
+        var data = this.GetConfig<GameConfig.ElemtValue>(quickBuyLevel);
         sncakImage.sprite = spriteAtlas.GetSprite(data.IconName);
     }
 

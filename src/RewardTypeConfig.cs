@@ -24,8 +24,8 @@ public class RewardTypeConfig : BaseScriptConfig<RewardTypeConfig>
             // Avatar reward values pack type and id as type*100+id. For example, 305 gives type 3,
             // id 5.
             int value = (int)reward.value;
-            AvatarType t1 =(AvatarType)(value / 100);
-            SpriteConfig.Instance.SetAvatarSprite(image, t1, value % 100);
+            AvatarType avatarType =(AvatarType)(value / 100);
+            SpriteConfig.Instance.SetAvatarSprite(image, avatarType, value % 100);
             image.SetNativeSize();
         }
         else

@@ -40,9 +40,9 @@ public class ShelfItemView : GameBehaviour
 
         foreach (var shelf in shelves)
         {
-            foreach (var ss in shelf.shelfSlots)
+            foreach (var slot in shelf.shelfSlots)
             {
-                if (ss.isLock == false)
+                if (slot.isLock == false)
                 {
                     total++;
                 }

@@ -14,11 +14,11 @@ public class ShelfSlotItem : GameBehaviour, IDropable
 
     public bool OnDrop(GameObject obj, PointerEventData eventData)
     {
-        var eI = obj.GetComponent<ElementItemView>();
+        var elementItem = obj.GetComponent<ElementItemView>();
         //把吃泡面放在货架齐
-        if (eI)
+        if (elementItem)
         {
-            eI.MoveToShelfSlot(shelfSlot);
+            elementItem.MoveToShelfSlot(shelfSlot);
         }
 
         return false;
