@@ -225,14 +225,14 @@ public class LotteryView : View
         {
             // idMap is indexed by config id starting at 1. Subtracting turns*360 adds full
             // backward turns: with turns 6 and a slot angle of 45 the target is -2115 degrees.
-            var index = idMap[result.id - 1] - turns * 360;
+            var angle = idMap[result.id - 1] - turns * 360;
             isAnim = true;
             mask.SetActive(true);
             lightEffect.SetActive(true);
             AudioManager.PlayClip(AudioManager.Clip.抽奖);
             // RotateMode.FastBeyond360 keeps the extra turns, which RotateMode.Fast would drop for
             // the shortest path; the mask blocks input until OnComplete.
-            spin.DOLocalRotate(new Vector3(0, 0, index), duration, RotateMode.FastBeyond360).SetEase(ease).OnComplete(() =>
+            spin.DOLocalRotate(new Vector3(0, 0, angle), duration, RotateMode.FastBeyond360).SetEase(ease).OnComplete(() =>
              {
                  isAnim = false;
                  lightEffect.SetActive(false);

@@ -9,7 +9,7 @@ public class RewardController : Controller
     private GameModel gameModel;
     private RewardModel rewardModel;
     private StoreModel storeModel;
-    DateTime timer;
+    DateTime lastCheckTime;
     public RewardController() : base()
     {
     }
@@ -22,7 +22,7 @@ public class RewardController : Controller
         gameModel = GetModel<GameModel>();
         rewardModel = GetModel<RewardModel>();
         storeModel = GetModel<StoreModel>();
-        timer = TimeManager.Now;
+        lastCheckTime = TimeManager.Now;
         // Free spins come from config only on a fresh save; loaded saves keep their own count.
         if (!rewardModel.isLoadData)
         {
@@ -318,7 +318,7 @@ public class RewardController : Controller
         base.Update(deltaTime);
         // Compares against the previous frame's time, so crossing midnight while playing triggers
         // the reset once.
-        CheckTime(timer);
-        timer = TimeManager.Now;
+        CheckTime(lastCheckTime);
+        lastCheckTime = TimeManager.Now;
     }
 }
