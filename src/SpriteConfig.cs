@@ -80,38 +80,38 @@ public class SpriteConfig : ScriptableObject
 
 
 
-    public void SetSprite(GameConfig.ElemtValue vo, Image image, Image shdow = null)
+    public void SetSprite(GameConfig.ElemtValue vo, Image image, Image shadow = null)
     {
         SetSprite(image, ElementAtlas.GetSprite(vo.IconName));
-        SetSprite(shdow, ElementAtlas.GetSprite(vo.ShadowName));
+        SetSprite(shadow, ElementAtlas.GetSprite(vo.ShadowName));
     }
 
-    public void SetElementSprite(int level, Image image, Image shdow = null)
+    public void SetElementSprite(int level, Image image, Image shadow = null)
     {
         GameConfig.ElemtValue vo = Singleton<ConfigManager>.Instance.GetConfig<GameConfig.ElemtValue>(level);
         if (vo != null)
         {
-            SetSprite(vo, image, shdow);
+            SetSprite(vo, image, shadow);
         }
     }
 
-    public void SetBoxSprite(Element element, Image image, Image shdow = null)
+    public void SetBoxSprite(Element element, Image image, Image shadow = null)
     {
         // The box arrays are indexed by sourceType, so their order must follow that enum.
         SetSprite(image, boxSprites[(int)element.sourceType]);
-        SetSprite(shdow, boxShadowSprites[(int)element.sourceType]);
+        SetSprite(shadow, boxShadowSprites[(int)element.sourceType]);
     }
 
-    public void SetSprite(Element element, Image image, Image shdow = null)
+    public void SetSprite(Element element, Image image, Image shadow = null)
     {
         SetSprite(image, ElementAtlas.GetSprite(element.Vo.IconName));
-        SetSprite(shdow, ElementAtlas.GetSprite(element.Vo.ShadowName));
+        SetSprite(shadow, ElementAtlas.GetSprite(element.Vo.ShadowName));
     }
 
-	public void SetSprite(Goods element, Image image, Image shdow = null)
+	public void SetSprite(Goods element, Image image, Image shadow = null)
 	{
 		SetSprite(image, ElementAtlas.GetSprite(element.Vo.IconName));
-		SetSprite(shdow, ElementAtlas.GetSprite(element.Vo.ShadowName));
+		SetSprite(shadow, ElementAtlas.GetSprite(element.Vo.ShadowName));
 	}
 
 

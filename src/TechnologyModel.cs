@@ -28,9 +28,9 @@ public class TechnologyModel : Model
     {
         var ret = new List<TechnologyValue>();
         var cfgs = GetConfig<TechnologyValueCfg>().configs;
-        foreach (var pir in curLevels)
+        foreach (var pair in curLevels)
         {
-            var vo = cfgs.Find(a => a.BuffName1 == (int)pir.Key && a.Level == pir.Value);
+            var vo = cfgs.Find(a => a.BuffName1 == (int)pair.Key && a.Level == pair.Value);
             if (vo != null)
             {
                 ret.Add(vo);

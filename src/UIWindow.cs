@@ -47,9 +47,9 @@ public class UIWindow : View
         canvas.sortingOrder = sortingOrder;
         // The raycaster lets the window's own canvas receive clicks.
         gameObject.GetOrAddComponent<GraphicRaycaster>();
-        var canvass = GetComponentsInChildren<Canvas>(true);
+        var canvases = GetComponentsInChildren<Canvas>(true);
         int order = canvas.sortingOrder;
-        foreach (var c in canvass)
+        foreach (var c in canvases)
         {
             if (c == canvas) continue;
             order += 10;
