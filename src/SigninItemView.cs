@@ -23,13 +23,13 @@ public class SigninItemView : MonoBehaviour
     
     public void SetData(int id)
     {
-        var m = Singleton<ModelManager>.Instance.GetModel<SigninModel>();
+        var signinModel = Singleton<ModelManager>.Instance.GetModel<SigninModel>();
         title_text.text = "Day" + id;
         // Highlights the next day to claim: with 3 days signed, day 4 gets the effect.
-        effect.SetActive(id == m.SignidedCount + 1);
+        effect.SetActive(id == signinModel.SignidedCount + 1);
 
         // Days up to the signed count show as claimed.
-        if (id <=m.SignidedCount)
+        if (id <=signinModel.SignidedCount)
         {
             mask_image.gameObject.SetActive(true);
             mark_image.gameObject.SetActive(true);

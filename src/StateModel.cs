@@ -124,12 +124,12 @@ public class StateModel : Model
         Level.OnValueChange += (v1, v2) =>
         {
             var cfg = GetConfig<LevelValue>(v2);
-            var m = GetModel<RewardModel>();
+            var rewardModel = GetModel<RewardModel>();
             var rewards = new List<RewardData>();
             // 钻石奖励
             if (cfg.DiamondsReward > 0)
             {
-                m.levelDiamonds.Add(cfg.id);
+                rewardModel.levelDiamonds.Add(cfg.id);
                 AnalysisManager.Instance.Event("TaskGiftGet");
                 Dispatch(GameStateEvent.OnGetLevelReward);
             }
@@ -149,7 +149,7 @@ public class StateModel : Model
                 rewards.Add(new RewardData() { type = RewardType.TableSlot, value = cfg.SyntheticField });
             }
             Dispatch(GameStateEvent.OnLevelUpdate, v2, rewards);
-            m.AddRewards(rewards);
+            rewardModel.AddRewards(rewards);
         };
     }
 }

@@ -60,22 +60,22 @@ public class StoreItemView : View,IPointerClickHandler
 
         _name.text = elemt.Vo.SanckName;
 
-        var sp = spriteAtlas.GetSprite(elemt.Vo.IconName);
-        if (sp)
+        var iconSprite = spriteAtlas.GetSprite(elemt.Vo.IconName);
+        if (iconSprite)
         {
             elementSprite.enabled = true;
-            elementSprite.sprite = sp;
+            elementSprite.sprite = iconSprite;
         }
         else
         {
             elementSprite.enabled = false;
         }
 
-        var sp1 = spriteAtlas.GetSprite(elemt.Vo.ShadowName);
-        if (sp1)
+        var shadowSprite = spriteAtlas.GetSprite(elemt.Vo.ShadowName);
+        if (shadowSprite)
         {
             eleShadow.enabled = true;
-            eleShadow.sprite = sp1;
+            eleShadow.sprite = shadowSprite;
         }
         else
         {

@@ -46,13 +46,13 @@ public class StoreModel : Model {
         get {
             int globMaxLevel                = this.GetModel<GameModel>().MaxElementLevel;
             int configMaxLevel              = this.GetConfig<GameConfig.ElemtValueCfg>().configs.Count;
-            TriggerValue<int> tempCounter   = this.GetModel<GameModel>().maxLvElementCount;
+            TriggerValue<int> topLevelCount = this.GetModel<GameModel>().maxLvElementCount;
             int levelCanBuy                 = 0;
             // More top-level elements unlock higher diamond levels: 9 or more gives the top level,
             // 5 to 8 one below it, fewer two below. The result is never under 2.
-            if (tempCounter >= 9)
+            if (topLevelCount >= 9)
                 levelCanBuy                 = globMaxLevel;
-            else if (tempCounter >= 5)
+            else if (topLevelCount >= 5)
                 levelCanBuy                 = globMaxLevel - 1;
             else
                 levelCanBuy                 = globMaxLevel - 2;
@@ -95,9 +95,9 @@ public class StoreModel : Model {
         // the first ShowTime hours of each cycle. With Interval 6, ShowTime 2 at 13:30: cycle 2.25
         // floors to 2, end is 12+2=14, so 0.5h gives 1800 seconds left.
         double curGiftCycle             = now.TimeOfDay.TotalHours / good.Interval;
-        float nGiftStep                 = Mathf.FloorToInt((float)curGiftCycle) * good.Interval + good.ShowTime;
-        if (nGiftStep > now.TimeOfDay.TotalHours) {
-            return Hour_Second * (nGiftStep - (float)now.TimeOfDay.TotalHours);
+        float giftEndHour               = Mathf.FloorToInt((float)curGiftCycle) * good.Interval + good.ShowTime;
+        if (giftEndHour > now.TimeOfDay.TotalHours) {
+            return Hour_Second * (giftEndHour - (float)now.TimeOfDay.TotalHours);
         }
         return 0;
     }

@@ -54,17 +54,17 @@ public class TechnologyView : View
         foreach (TechnologyType one in Enum.GetValues(typeof(TechnologyType)))
         {
             // Levels already reached for each type come next, highest first.
-            var temp = configs.Where(a => a.Level < technologyModel.curLevels[one] + 1 && a.BuffName1 == (int) one)
+            var reachedLevels = configs.Where(a => a.Level < technologyModel.curLevels[one] + 1 && a.BuffName1 == (int) one)
                 .ToList();
-            temp.Sort((v1, v2) => v2.Level.CompareTo(v1.Level));
-            valueConfigs.AddRange(temp);
+            reachedLevels.Sort((v1, v2) => v2.Level.CompareTo(v1.Level));
+            valueConfigs.AddRange(reachedLevels);
         }
 
         foreach (TechnologyType one in Enum.GetValues(typeof(TechnologyType)))
         {
             // Levels beyond the next one go last, in config order.
-            var temp = configs.Where(a => a.Level > technologyModel.curLevels[one] + 1 && a.BuffName1 == (int) one);
-            valueConfigs.AddRange(temp);
+            var laterLevels = configs.Where(a => a.Level > technologyModel.curLevels[one] + 1 && a.BuffName1 == (int) one);
+            valueConfigs.AddRange(laterLevels);
         }
 
         scrollLoop.InitChilds(valueConfigs.Count, itemPrefab, (i, o) =>

@@ -98,9 +98,9 @@ public class UIPanel : UIWindow
         {
             var open = IsChildOpen(i);
             toggles[i].interactable = open;
-            var s = toggles[i].GetComponent<GreySpriteToggle>();
-            if (s)
-                s.Value = !open;
+            var greyToggle = toggles[i].GetComponent<GreySpriteToggle>();
+            if (greyToggle)
+                greyToggle.Value = !open;
         }
     }
     public int GetIndexByName(string name)
