@@ -92,13 +92,13 @@ public class StoreView : View
         levelLab.text = "LV." + currentItem.level;
         nameLab.text = currentItem.Vo.SanckName;
  
-        charm.value = (float)currentItem.Vo.CharmUp;
+        charm.value = currentItem.Vo.CharmUp;
         // Bars are kept at least 0.1 so zero stats still show a sliver.
         if(charm.value<0.1f)
         {
             charm.value = 0.1f;
         }
-        earning.value = (float)currentItem.Vo.EarningUp;
+        earning.value = currentItem.Vo.EarningUp;
         if (earning.value < 0.1f)
         {
             earning.value = 0.1f;
