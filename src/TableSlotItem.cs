@@ -82,7 +82,6 @@ public class TableSlotItem : GameBehaviour, IDropable
     /// </summary>
     public void OnExchangeElement(TableSlotItem origin)
     {
-        var pos = origin.pos.transform.position;
-        curElement.ShowExchangeAnim(pos);
+        curElement.ShowExchangeAnim(origin.pos.transform.position);
     }
 }

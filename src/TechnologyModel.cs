@@ -74,7 +74,6 @@ public class TechnologyModel : Model
 
     public TechnologyValue GetTechnologyVo(TechnologyType type,int level)
     {
-        var vo = GetConfig<TechnologyValueCfg>().configs.Find(a => a.BuffName1 == (int)type && a.Level == level);
-        return vo;
+        return GetConfig<TechnologyValueCfg>().configs.Find(a => a.BuffName1 == (int)type && a.Level == level);
     }
 }

@@ -35,8 +35,7 @@ public class TimeManager : Singleton<TimeManager>
         yield return www;
         if (string.IsNullOrEmpty(www.error))
         {
-            var time = DateTime.Parse(www.text);
-            LastSyncTime = time;
+            LastSyncTime = DateTime.Parse(www.text);
             LastSyncGameTime = Time.realtimeSinceStartup;
             HaveSyncTime = true;
         }

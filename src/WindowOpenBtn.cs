@@ -19,7 +19,7 @@ public class WindowOpenBtn : View
         stateModel = this.GetModel<StateModel>();
         gameObject.GetOrAddComponent<Button>().onClick.AddListener(() =>
         {
-            var win = UIManager.Instance.ShowView(type, arg);
+            UIManager.Instance.ShowView(type, arg);
         });
     }
 }
