@@ -52,7 +52,7 @@ public class UnLockTriggerView : View
         int index = (int)type - 1;
         // Plays only on the main window; otherwise type is kept and the next window change tries
         // again.
-        if (UIManager.CurrentWindowType == WindowType.Main && type != 0 && index < iconSprites.Length)
+        if (UIManager.CurrentWindowType == WindowType.Main && type != UnLockViewType.None && index < iconSprites.Length)
         {
             gameObject.SetActive(true);
             iconImage.sprite = iconSprites[index];
