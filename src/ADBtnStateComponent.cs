@@ -54,13 +54,13 @@ public class ADBtnStateComponent : MonoBehaviour
             {
                 ADManager.Instance.OnRewardVideoLoaded += OnStateChange;
                 ADManager.Instance.OnRewardVideo += OnRewardVideo;
-                ADManager.Instance.OnRewardVideoCloased += OnStateChange;
+                ADManager.Instance.OnRewardVideoClosed += OnStateChange;
             }
             else
             {
                 ADManager.Instance.OnRewardVideoLoaded -= OnStateChange;
                 ADManager.Instance.OnRewardVideo -= OnRewardVideo;
-                ADManager.Instance.OnRewardVideoCloased -= OnStateChange;
+                ADManager.Instance.OnRewardVideoClosed -= OnStateChange;
             }
         }
     }

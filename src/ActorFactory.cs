@@ -45,7 +45,7 @@ public class ActorFactory : GameBehaviour
         ProfilerSample.BeginSample("AddActor",this);
         if (customer == null)
         {
-            customer = CreatCustomer();
+            customer = CreateCustomer();
             this.GetModel<GameModel>().AddCustomer(customer);
         }
         CustomerActor actor = Spawn(customerPrefab, transform).GetComponent<CustomerActor>();
@@ -55,7 +55,7 @@ public class ActorFactory : GameBehaviour
         return actor;
     }
 
-    public Customer CreatCustomer()
+    public Customer CreateCustomer()
     {
 
         Customer customer = new Customer();

@@ -94,6 +94,6 @@ public class AutoMergeGuideTrigger : GuideTrigger
     protected override void OnGuideEnd()
     {
         base.OnGuideEnd();
-        evnetListener.DeRegister();
+        eventListener.DeRegister();
     }
 }

@@ -16,7 +16,7 @@ public class Singleton<T> : Singleton where T : Singleton<T> {
         // instance unchanged.
         if (instance == null) {
             instance = this as T;
-            SingletonManager.Instance.RelpaceSingleton(this);
+            SingletonManager.Instance.ReplaceSingleton(this);
         }
     }
 
@@ -33,7 +33,7 @@ public class Singleton<T> : Singleton where T : Singleton<T> {
 
         set {
             instance = value;
-            SingletonManager.Instance.RelpaceSingleton(value);
+            SingletonManager.Instance.ReplaceSingleton(value);
         }
     }
 }
@@ -318,7 +318,7 @@ public class View : UIBehaviour {
     /// <summary>
     /// 高频率调用次数较多在Layout中应该缓存Transform
     /// </summary>
-    public void UpdateGird(Transform grid, GameObject prefab, int count,
+    public void UpdateGrid(Transform grid, GameObject prefab, int count,
         System.Action<int, GameObject> setter) {
         var i = 0;
 

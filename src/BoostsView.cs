@@ -17,7 +17,7 @@ public class BoostsView : View
     void UpdateView()
     {
         var cfgs = this.GetConfig<GameConfig.BoostsCfg>().configs;
-        UpdateGird(grid, itemPrefab, cfgs.Count, (int i, GameObject obj) =>
+        UpdateGrid(grid, itemPrefab, cfgs.Count, (int i, GameObject obj) =>
         {
             var script = obj.GetComponent<BoostsItemView>();
             script.SetData(cfgs[i]);

@@ -14,7 +14,7 @@ public class CharmGuideTrigger : GuideTrigger
             return false;
         }
 
-        evnetListener.DeRegister();
+        eventListener.DeRegister();
         return Play();
     }
 }

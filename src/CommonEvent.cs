@@ -211,7 +211,7 @@ public enum ViewEvent
 public enum WindowType
 {
     /// <summary>
-    /// CreatAllWindows skips None. The member names also serve as the close-button identity value.
+    /// CreateAllWindows skips None. The member names also serve as the close-button identity value.
     /// </summary>
     None,
     Main,

@@ -48,9 +48,9 @@ public class Customer : Entity
 
     public GameConfig.GuestVaule Vo { get { return GetConfig<GameConfig.GuestVaule>(actorId); } }
 
-    public override void OnDestory()
+    public override void OnDestroy()
     {
-        base.OnDestory();
+        base.OnDestroy();
         OnTakeGoods = null;
     }
 

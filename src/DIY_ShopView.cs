@@ -36,7 +36,7 @@ public class DIY_ShopView : View
     public void UpdateView()
     {
         // Avatar ids start at 1, so grid index i shows id i + 1, giving ids 1 to 9.
-        UpdateGird(grid, prefab, 9, (i, obj) =>
+        UpdateGrid(grid, prefab, 9, (i, obj) =>
         {
             obj.GetComponent<DIY_ShopItemView>().SetData(type, i + 1);
         });

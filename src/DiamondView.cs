@@ -26,7 +26,7 @@ public class DiamondView : GameBehaviour
     /// Set on a diamond reward and cleared when the animation is queued, so one reward plays the
     /// animation only once.
     /// </summary>
-    bool animPending;
+    bool hasPendingAnim;
 
     [ListenEventType(GameStateEvent.OnDiamondUpdate)]
     void OnValueUpdate()
@@ -43,7 +43,7 @@ public class DiamondView : GameBehaviour
     {
         if (reward.type == RewardType.Dimond)
         {
-            animPending = true;
+            hasPendingAnim = true;
         }
     }
 
@@ -53,9 +53,9 @@ public class DiamondView : GameBehaviour
     [ListenEventType(UIEvent.OnCurrentUIChange, -200)]
     void OnOpenView(UIWindow window)
     {
-        if (collectCoinsAnimtor && window.Type == WindowType.Main && animPending)
+        if (collectCoinsAnimtor && window.Type == WindowType.Main && hasPendingAnim)
         {
-            animPending = false;
+            hasPendingAnim = false;
 
             // Queued under the same key as MoneyView, so coin and diamond animations go through
             // one queue.

@@ -21,7 +21,7 @@ public class EarningView : GameBehaviour
     [ListenAllEvent(typeof(BuffEvent))]
     void UpdateView()
     {
-        double earningPerSecond = this.GetModel<GameModel>().GetCurrentEarningPreSecond();
+        double earningPerSecond = this.GetModel<GameModel>().GetCurrentEarningPerSecond();
         string earningValue = Extend.NumberToString(earningPerSecond);
         // Draws the amount and the "/sec" suffix in two separate colours.
         text.text = Extend.ToHtmlColorStr("$ " + earningValue, color1) + Extend.ToHtmlColorStr(" /sec", color2);

@@ -62,7 +62,7 @@ public class Entity : Base, ISerializable
         Extend.Serialize(this, info);
     }
 
-    public virtual void OnDestory()
+    public virtual void OnDestroy()
     {
     }
 }

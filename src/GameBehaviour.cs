@@ -13,7 +13,7 @@ public class GameBehaviour : MonoBehaviour, IDespawnHandler
     /// <summary>
     /// Holds this object's listeners; DeRegister removes all of them.
     /// </summary>
-    protected EventListener evnetListener
+    protected EventListener eventListener
     {
         get
         {
@@ -44,7 +44,7 @@ public class GameBehaviour : MonoBehaviour, IDespawnHandler
 
     protected virtual void OnDestroy()
     {
-        evnetListener.DeRegister();
+        eventListener.DeRegister();
     }
 
     public virtual void OnDespawn()
@@ -56,7 +56,7 @@ public class GameBehaviour : MonoBehaviour, IDespawnHandler
     /// </summary>
     public void RegisterEvent()
     {
-        evnetListener.Register();
+        eventListener.Register();
     }
 
     public T GetModel<T>() where T : Model

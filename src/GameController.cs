@@ -38,8 +38,8 @@ public class GameController : Controller
         // Starts the customer timer half a second short of a full interval, so the first customer
         // arrives soon after start.
         this.timer = this.stateModel.basicData.DefaultCustomerSpeed - 0.5f;
-        this.UpdateCustomSpeed();
-        this.UpdateCustomTimeSpeed();
+        this.UpdateCustomerSpeed();
+        this.UpdateCustomerTimeSpeed();
     }
 
     void SetDefaultValue()
@@ -154,7 +154,7 @@ public class GameController : Controller
         }
     }    
 
-    public void UpdateCustomSpeed()
+    public void UpdateCustomerSpeed()
     {
         var sellingElements = gameModel.GetSellingElements();
         speedFactor = sellingElements.Sum(a=>a.Vo.GuestReflash);
@@ -167,7 +167,7 @@ public class GameController : Controller
     [ListenEventType(GameStateEvent.OnVipChange)]
     [ListenEventType(TechnologyEvent.OnCurLevelUpdate)]
     [ListenAllEvent(typeof(BuffEvent))]
-    public void UpdateCustomTimeSpeed()
+    public void UpdateCustomerTimeSpeed()
     {
         float value = this.GetModel<BuffModel>().GetValueByType(BuffModel.BuffType.SpeedMultiplied);
         this.buffFactor = Mathf.Max(1, value);
@@ -327,7 +327,7 @@ public class GameController : Controller
         {
             shelfSlot.element = element;
             element.state = Element.State.Selling;
-            this.UpdateCustomSpeed();
+            this.UpdateCustomerSpeed();
             Dispatch(GameEvent.OnShelfSlotUpdate, shelfSlot);
             if (element.Level <= 5)
             {
@@ -369,7 +369,7 @@ public class GameController : Controller
         }
         if (needRefresh)
         {
-            this.UpdateCustomSpeed();
+            this.UpdateCustomerSpeed();
         }
 
     }

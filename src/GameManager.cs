@@ -93,7 +93,7 @@ public class GameManager : GameBehaviour
             }
             else if(isNeedOldVersionGuide)
             {
-                GetModel<GuideModel>().FinshGuide(guideID);
+                GetModel<GuideModel>().FinishGuide(guideID);
                 Log("旧版新手引导未完成，标记完成！");
             }
         }

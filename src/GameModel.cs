@@ -36,7 +36,7 @@ public class GameModel : Model
     {
     }
 
-    public int GetEnmptyShelfPos()
+    public int GetEmptyShelfPos()
     {
         // Shelf positions run from 0 to 5; returns -1 when all six are taken.
         for (int i = 0; i < 6; i++)
@@ -165,7 +165,7 @@ public class GameModel : Model
     /// Earnings per second from items on sale, scaled by the earnings and speed multipliers
     /// multiplied together.
     /// </summary>
-    public double GetCurrentEarningPreSecond()
+    public double GetCurrentEarningPerSecond()
     {
         var elements = GetSellingElements();
         double value = GetEarningSpeed(elements);
@@ -302,7 +302,7 @@ public class GameModel : Model
     public void RemoveCustomer(Customer customer)
     {
         this.customers.Remove(customer);
-        customer.OnDestory();
+        customer.OnDestroy();
     }
 
     /// <summary>

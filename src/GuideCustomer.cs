@@ -27,7 +27,7 @@ public class GuideCustomer : GuideItem
         isPlaying = true;
         // Setting moveSpeed on the customer before AddActor is so the spawned actor gets this
         // speed.
-        Customer customer = ActorFactory.Instance.CreatCustomer();
+        Customer customer = ActorFactory.Instance.CreateCustomer();
         customer.moveSpeed = 2;
         actor = ActorFactory.Instance.AddActor(customer);
 
@@ -82,7 +82,7 @@ public class GuideCustomer : GuideItem
         clickNum++;
         if (clickNum >=3)
         {
-            evnetListener.DeRegister();
+            eventListener.DeRegister();
             GuideMask.Instance.RemoveMask(mask);
             hand.gameObject.SetActive(false);
             mask.gameObject.SetActive(false);

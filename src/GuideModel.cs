@@ -7,7 +7,7 @@ using System.Collections.Generic;
 public class GuideModel : Model
 {
     /// <summary>
-    /// Used as a set: FinshGuide skips names already present.
+    /// Used as a set: FinishGuide skips names already present.
     /// </summary>
     [Serialize("finished", false)]
     private List<string> finished = new List<string>();
@@ -23,7 +23,7 @@ public class GuideModel : Model
     {
 
     }
-    public void FinshGuide(string guideName)
+    public void FinishGuide(string guideName)
     {
         if (!finished.Contains(guideName))
         {

@@ -79,7 +79,7 @@ public class GuideTrigger : GameBehaviour
             // OnGuideEnd runs before the guide is saved as finished and before StopGuide is
             // dispatched.
             OnGuideEnd();
-            GetModel<GuideModel>().FinshGuide(gameObject.name);
+            GetModel<GuideModel>().FinishGuide(gameObject.name);
             Dispatch(InputEvent.StopGuide);
             gameObject.SetActive(false);
 

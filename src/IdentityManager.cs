@@ -28,12 +28,12 @@ public class IdentityManager : Singleton<IdentityManager>
 
     private Dictionary<string, HandlerData> datas = new Dictionary<string, HandlerData>();
 
-    public void ReigsterIdentity(Identity identity, GameObject gameObject)
+    public void RegisterIdentity(Identity identity, GameObject gameObject)
     {
         var handler = GetHandler(identity.ID);
         handler.SetResult(gameObject);
     }
-    public void ReigsterIdentity(string identity, GameObject gameObject)
+    public void RegisterIdentity(string identity, GameObject gameObject)
     {
         var handler = GetHandler(identity);
         handler.SetResult(gameObject);
@@ -43,7 +43,7 @@ public class IdentityManager : Singleton<IdentityManager>
     /// Tasks already handed out for this ID stay pending. A later Get or registration starts a new
     /// handler.
     /// </summary>
-    public void DereigsterIdentity(Identity identity)
+    public void DeregisterIdentity(Identity identity)
     {
         if (datas.ContainsKey(identity.ID))
         {

@@ -41,7 +41,7 @@ public class LevelUpView : UIWindow
 
     private void SetRewards(List<RewardData> rewards)
     {
-        UpdateGird(rewardGroup, rewardItem, rewards.Count, (i, obj) =>
+        UpdateGrid(rewardGroup, rewardItem, rewards.Count, (i, obj) =>
         {
             var item = obj.GetComponent<LevelUpRewardItemView>();
             item.SetData(rewards[i]);

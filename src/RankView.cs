@@ -24,7 +24,7 @@ public class RankView : UIWindow
     public void UpdateView()
     {
         configs = GetConfig<GameConfig.RankCfg>().configs;
-        m_earning = GetModel<StateModel>().TotleMoney.Value;
+        m_earning = GetModel<StateModel>().TotalMoney.Value;
         m_rank = 0;
         // Scans from the lowest entry up: m_rank is how many entries beat the player's total. It
         // is 0 if nobody does and Count if all of them do.

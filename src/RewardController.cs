@@ -307,7 +307,7 @@ public class RewardController : Controller
                 rewardModel.VipDiamondReward.Value = stateModel.basicData.MemberReward;
                 Dispatch(RewardEvent.OnVipDailyReward);
             }
-            GetModel<SigninModel>().IsSignined = false;
+            GetModel<SigninModel>().IsSigned = false;
             Log("New Day!");
         }
     }

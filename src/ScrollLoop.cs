@@ -14,12 +14,12 @@ public class ScrollLoop : View
     private int index;
 
     /// <summary>
-    /// Fills the rows through setter as UpdateGird does: rows are reused in order, missing ones spawned.
+    /// Fills the rows through setter as UpdateGrid does: rows are reused in order, missing ones spawned.
     /// </summary>
     public void InitChilds(int count, GameObject prefab, Action<int, GameObject> setter)
     {
         this.count = count;
-        UpdateGird(content, prefab, count, setter);
+        UpdateGrid(content, prefab, count, setter);
     }
 
     /// <summary>

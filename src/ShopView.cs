@@ -45,7 +45,7 @@ public class ShopView :UIWindow
         // Only goods of kind 1 are listed in the grid; the gift pack is bought through BuyGiftBtn
         // instead.
         var configs = GetConfig<GameConfig.GoodsPriceCfg>().configs.Where(goods => goods.GoodsKind == 1).ToList();
-        UpdateGird(grid, prefab, configs.Count, (i, obj) =>
+        UpdateGrid(grid, prefab, configs.Count, (i, obj) =>
         {
             var item = obj.GetComponent<ShopItemView>();
             item.SetData(configs[i]);

@@ -26,10 +26,10 @@ public class SigninItemView : MonoBehaviour
         var signinModel = Singleton<ModelManager>.Instance.GetModel<SigninModel>();
         title_text.text = "Day" + id;
         // Highlights the next day to claim: with 3 days signed, day 4 gets the effect.
-        effect.SetActive(id == signinModel.SignidedCount + 1);
+        effect.SetActive(id == signinModel.SignedCount + 1);
 
         // Days up to the signed count show as claimed.
-        if (id <=signinModel.SignidedCount)
+        if (id <=signinModel.SignedCount)
         {
             mask_image.gameObject.SetActive(true);
             mark_image.gameObject.SetActive(true);

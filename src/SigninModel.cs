@@ -7,39 +7,39 @@ using UnityEngine;
 public class SigninModel : Model
 {
     [Serialize("SignidedCount", false)]
-    public readonly TriggerValue<int> SignidedCount;
+    public readonly TriggerValue<int> SignedCount;
 
     [Serialize("IsSignined", false)]
-    public bool IsSignined;
+    public bool IsSigned;
 
     public SigninModel()
     {
-        SignidedCount = new TriggerValue<int>(0);
+        SignedCount = new TriggerValue<int>(0);
     }
 
     public SigninModel(SerializationInfo info, StreamingContext context) : base(info, context)
     {
     }
 
-    public bool NeedSignin => !IsSignined && SignidedCount.Value<7;
+    public bool NeedSignin => !IsSigned && SignedCount.Value<7;
 
     public void Signin()
     {
-        if (IsSignined || SignidedCount.Value >= 7)
+        if (IsSigned || SignedCount.Value >= 7)
             return;
         // Set before any reward is granted, so a repeat call that day stops at the guard above.
-        IsSignined = true;
-        SignidedCount.Value++;
+        IsSigned = true;
+        SignedCount.Value++;
         // The count is incremented first, so config keys run 1 to 7 and match the day just
         // claimed.
-        var config = GetConfig<GameConfig.Signin>(SignidedCount.Value);
+        var config = GetConfig<GameConfig.Signin>(SignedCount.Value);
         AddReward((SigninRewardType)config.type, config.value);
         // Only the seventh check-in also grants the second reward.
-        if (SignidedCount.Value == 7)
+        if (SignedCount.Value == 7)
         {
             AddReward((SigninRewardType)config.type2, config.value2);
         }
-        AnalysisManager.Instance.Event("Login", new object[] { "Days", SignidedCount });
+        AnalysisManager.Instance.Event("Login", new object[] { "Days", SignedCount });
     }
 
     private void AddReward(SigninRewardType type, int value)

@@ -52,7 +52,7 @@ public class SigninView: UIWindow
     {
         base.OnEnable();
         // Subscribed while enabled and removed in OnDisable, so a hidden window is not refreshed.
-        GetModel<SigninModel>().SignidedCount.OnValueChange += SignidedCount_OnValueChange;
+        GetModel<SigninModel>().SignedCount.OnValueChange += SignedCount_OnValueChange;
 
         UpdateView();
     }
@@ -60,10 +60,10 @@ public class SigninView: UIWindow
     protected override void OnDisable()
     {
         base.OnDisable();
-        GetModel<SigninModel>().SignidedCount.OnValueChange -= SignidedCount_OnValueChange;
+        GetModel<SigninModel>().SignedCount.OnValueChange -= SignedCount_OnValueChange;
     }
 
-    private void SignidedCount_OnValueChange(int arg1, int arg2)
+    private void SignedCount_OnValueChange(int arg1, int arg2)
     {
         UpdateView();
     }
@@ -73,7 +73,7 @@ public class SigninView: UIWindow
         var effectObj = EffectConfig.Instance.PlayEffect(EffectConfig.EffectAsset.SigninEffect, transform);
         // Read before Signin so the effect lands on the day being claimed: with 2 days signed,
         // items[2] is day 3.
-        var id = GetModel<SigninModel>().SignidedCount;
+        var id = GetModel<SigninModel>().SignedCount;
         effectObj.transform.position = items[id].transform.position;
 
         GetModel<SigninModel>().Signin();
@@ -88,7 +88,7 @@ public class SigninView: UIWindow
             item.SetData(i + 1);
         }
 
-        if (GetModel<SigninModel>().IsSignined)
+        if (GetModel<SigninModel>().IsSigned)
         {
             signin_btn.gameObject.SetActive(false);
             des_text.gameObject.SetActive(true);
@@ -105,7 +105,7 @@ public class SigninView: UIWindow
     public override void Close()
     {
         // The window cannot be closed until today's sign-in is done.
-        if (!GetModel<SigninModel>().IsSignined)
+        if (!GetModel<SigninModel>().IsSigned)
         {
             return;
         }

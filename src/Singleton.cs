@@ -79,7 +79,7 @@ public class SingletonManager
     /// <summary>
     /// Stores the singleton under its type, replacing an earlier one; null is ignored.
     /// </summary>
-    public void RelpaceSingleton(Singleton singleton)
+    public void ReplaceSingleton(Singleton singleton)
     {
         if (singleton != null)
         {

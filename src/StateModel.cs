@@ -71,7 +71,7 @@ public class StateModel : Model
     /// 总共赚到的钱
     /// </summary>
     [Serialize("TotleMoney")]
-    public readonly TriggerValue<BigInteger> TotleMoney = new TriggerValue<BigInteger>();
+    public readonly TriggerValue<BigInteger> TotalMoney = new TriggerValue<BigInteger>();
 
     public int MaxLevel => GetConfig<LevelValueCfg>().configs.Count;
 
@@ -101,7 +101,7 @@ public class StateModel : Model
     {
         var addValue = new BigInteger(value);
         CurrentMoney.Value += addValue;
-        TotleMoney.Value += addValue;
+        TotalMoney.Value += addValue;
     }
 
     public bool MinusDiamond(long value)

@@ -31,8 +31,8 @@ public class StatsView : View
     {
         var state = GetModel<StateModel>();
         BaseScriptConfig<TextConfig>.Instance.SetLevelText(levelLab, state.Level.Value);
-        curEarning.text = GetModel<GameModel>().GetCurrentEarningPreSecond().NumberToString();
-        totleEarning.text = state.TotleMoney.Value.NumberToString();
+        curEarning.text = GetModel<GameModel>().GetCurrentEarningPerSecond().NumberToString();
+        totleEarning.text = state.TotalMoney.Value.NumberToString();
         var techModel = GetModel<TechnologyModel>();
         var infos = techModel.GetCurTechnologys();
 
@@ -40,7 +40,7 @@ public class StatsView : View
         // never counts or reuses them.
         addButton.transform.SetParent(transform);
         addButton2.transform.SetParent(transform);
-        UpdateGird(grid, prefab, infos.Count, (i, obj) =>
+        UpdateGrid(grid, prefab, infos.Count, (i, obj) =>
         {
             obj.GetComponent<EquipItemView>().SetData(infos[i]);
         });

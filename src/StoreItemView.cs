@@ -22,7 +22,7 @@ public class StoreItemView : View,IPointerClickHandler
     public Image freeTag;
     public Image newTag;
 
-    public Goods elemt { get; private set; }
+    public Goods element { get; private set; }
     public Sprite[] buyTypeSprites;
     StateModel stateModel;
     StoreModel storeModel;
@@ -39,7 +39,7 @@ public class StoreItemView : View,IPointerClickHandler
     }
     public void SetData(Goods data, StoreView storeView)
     {
-        elemt = data;
+        element = data;
         this.storeView = storeView;
         UpdateView();
     }
@@ -50,17 +50,17 @@ public class StoreItemView : View,IPointerClickHandler
 
         // Levels beyond diamond reach show only the locked background and level, skipping all
         // later setup.
-        if (elemt.level>storeModel.MaxDimondCanBuyLevel)
+        if (element.level>storeModel.MaxDimondCanBuyLevel)
         {
-            level2.text = "LV." + elemt.Vo.id;
+            level2.text = "LV." + element.Vo.id;
             bg0.gameObject.SetActive(true);
             bg1.gameObject.SetActive(false);
             return;
         }
 
-        _name.text = elemt.Vo.SanckName;
+        _name.text = element.Vo.SanckName;
 
-        var iconSprite = spriteAtlas.GetSprite(elemt.Vo.IconName);
+        var iconSprite = spriteAtlas.GetSprite(element.Vo.IconName);
         if (iconSprite)
         {
             elementSprite.enabled = true;
@@ -71,7 +71,7 @@ public class StoreItemView : View,IPointerClickHandler
             elementSprite.enabled = false;
         }
 
-        var shadowSprite = spriteAtlas.GetSprite(elemt.Vo.ShadowName);
+        var shadowSprite = spriteAtlas.GetSprite(element.Vo.ShadowName);
         if (shadowSprite)
         {
             eleShadow.enabled = true;
@@ -82,7 +82,7 @@ public class StoreItemView : View,IPointerClickHandler
             eleShadow.enabled = false;
         }
 
-        level.text = "LV." + elemt.Vo.id;
+        level.text = "LV." + element.Vo.id;
        
         // Tags are reset first because items are reused for other levels.
         tagSprite.enabled = false;
@@ -90,15 +90,15 @@ public class StoreItemView : View,IPointerClickHandler
         freeTag.gameObject.SetActive(false);
         
         // The top coin level with a free buy shows its coin price struck through under a free tag.
-        if (elemt.level == storeModel.MaxGlodCanBuyLevel && storeModel.CanBuyElementByFree(elemt.level))
+        if (element.level == storeModel.MaxGlodCanBuyLevel && storeModel.CanBuyElementByFree(element.level))
         {
-            var goods = storeModel.GetGoodsByLevel(elemt.level);
+            var goods = storeModel.GetGoodsByLevel(element.level);
             cost.GetComponent<PriceTextCtr>().SetValue(StoreModel.BuyType.Glod, goods.currentPrice, false);
             SetBuyTypeIcon(icon, StoreModel.BuyType.Glod);
             redLine.enabled = true;
             freeTag.gameObject.SetActive(true);
         }
-        else if (elemt.level <= storeModel.MaxGlodCanBuyLevel)
+        else if (element.level <= storeModel.MaxGlodCanBuyLevel)
         {
             var discountRate = technologyModel.GetCurDiscountRate();
             if(discountRate> 0)
@@ -109,14 +109,14 @@ public class StoreItemView : View,IPointerClickHandler
                 SpriteConfig.Instance.SetSprite(tagSprite, SpriteConfig.Instance.ShopAtlas.GetSprite(tagName));
             }
 
-            var goods = storeModel.GetGoodsByLevel(elemt.level);
+            var goods = storeModel.GetGoodsByLevel(element.level);
             cost.GetComponent<PriceTextCtr>().SetValue(StoreModel.BuyType.Glod, goods.currentPrice, true);
             SetBuyTypeIcon(icon, StoreModel.BuyType.Glod);
         }
-        else if (elemt.level <= storeModel.MaxDimondCanBuyLevel)
+        else if (element.level <= storeModel.MaxDimondCanBuyLevel)
         {
-            cost.text = elemt.Vo.sanckDemond.ToString();
-            cost.GetComponent<PriceTextCtr>().SetValue(StoreModel.BuyType.Dimond, elemt.Vo.sanckDemond, true);
+            cost.text = element.Vo.sanckDemond.ToString();
+            cost.GetComponent<PriceTextCtr>().SetValue(StoreModel.BuyType.Dimond, element.Vo.sanckDemond, true);
             SetBuyTypeIcon(icon, StoreModel.BuyType.Dimond);
         }
         bg0.gameObject.SetActive(false);
@@ -155,17 +155,17 @@ public class StoreItemView : View,IPointerClickHandler
     {
         
         // Locked items cannot be selected.
-        if (elemt.level > storeModel.MaxDimondCanBuyLevel)
+        if (element.level > storeModel.MaxDimondCanBuyLevel)
         {
             return;
         }
-        storeView.SelectCurElement(elemt);
+        storeView.SelectCurElement(element);
         UpdateNewTagState();
     }
 
     void UpdateNewTagState()
     {
-        if (storeModel.newElementFlag == elemt.level)
+        if (storeModel.newElementFlag == element.level)
         {
             newTag.gameObject.SetActive(true);
         }

@@ -84,7 +84,7 @@ public class StoreView : View
             var item = parent.GetChild(i).GetComponent<StoreItemView>();
             if (item)
             {
-                item.SetSelect(item.elemt == currentItem);
+                item.SetSelect(item.element == currentItem);
             }
         }
 

@@ -30,7 +30,7 @@ public class UIManager : GameBehaviour
         {
             CurrentWindow.Close();
         };
-        CreatAllWindows();
+        CreateAllWindows();
     }
     protected override void Start()
     {
@@ -43,7 +43,7 @@ public class UIManager : GameBehaviour
         if (this.GetModel<StateModel>().OffLineReward > 0)
             ShowView(WindowType.OffLineReward);
     }
-    void CreatAllWindows()
+    void CreateAllWindows()
     {
         foreach (var w in BaseScriptConfig<UIConfig>.Instance.uiWindows)
         {

@@ -90,9 +90,9 @@ public class UIPanel : UIWindow
     protected override void OnEnable()
     {
         base.OnEnable();
-        UpdateToogleState();
+        UpdateToggleState();
     }
-    protected virtual void UpdateToogleState()
+    protected virtual void UpdateToggleState()
     {
         for (int i = 0; i < toggles.Count; i++)
         {

@@ -72,13 +72,13 @@ public class UIRewardedVideoBtn : MonoBehaviour
                 ADManager.Instance.OnRewardVideoLoaded += OnRewardedVideoLoaded;
                 ADManager.Instance.OnRewardVideo += OnRewardVideo;
                 // Closing the video refreshes through the same handler as loading.
-                ADManager.Instance.OnRewardVideoCloased += OnRewardedVideoLoaded;
+                ADManager.Instance.OnRewardVideoClosed += OnRewardedVideoLoaded;
             }
             else
             {
                 ADManager.Instance.OnRewardVideoLoaded -= OnRewardedVideoLoaded;
                 ADManager.Instance.OnRewardVideo -= OnRewardVideo;
-                ADManager.Instance.OnRewardVideoCloased -= OnRewardedVideoLoaded;
+                ADManager.Instance.OnRewardVideoClosed -= OnRewardedVideoLoaded;
             }
         }
     }

@@ -18,7 +18,7 @@ public class UnlockElementView : UIWindow
     /// refreshes the view.
     /// </summary>
     [ListenEventType(GameEvent.OnElementMaxLevelUpdate, 0)]
-    public void OnLevelChanage()
+    public void OnLevelChange()
     {
         Show();
         AudioManager.PlayClip(AudioManager.Clip.玩家升级);

@@ -21,7 +21,7 @@ public class UnlockGuideTrigger : GuideTrigger
             return;
         }
 
-        evnetListener.DeRegister();
+        eventListener.DeRegister();
         Play();
     }
 }

@@ -10,11 +10,11 @@ public class ViewIdentity : MonoBehaviour
 
     void Start()
     {
-        Singleton<IdentityManager>.Instance.ReigsterIdentity(Identity, gameObject);
+        Singleton<IdentityManager>.Instance.RegisterIdentity(Identity, gameObject);
     }
 
     void OnDestroy()
     {
-        Singleton<IdentityManager>.Instance.DereigsterIdentity(Identity);
+        Singleton<IdentityManager>.Instance.DeregisterIdentity(Identity);
     }
 }

@@ -37,7 +37,7 @@ public class Listener : ListenerBase
         calls.Add("stopper");
         if (stop)
         {
-            evnetListener.DeRegister();
+            eventListener.DeRegister();
         }
         return stop;
     }
@@ -105,7 +105,7 @@ public class FrameworkTests : GameTest
         Dispatch(InputEvent.BuyElement, 1, StoreModel.BuyType.Guide);
         Player.Frame(Player.FrameTime);
         var guid = gameModel.tableElements.Keys.Single();
-        Model<GuideModel>().FinshGuide("StartGuide");
+        Model<GuideModel>().FinishGuide("StartGuide");
         SerializeManager.Instance.SaveData();
 
         StartGame();

@@ -63,7 +63,7 @@ public class PurchaseTests : GameTest
         Player.Frame(Player.FrameTime);
         Assert.Equal(1, Logs.Count(l => l == "ProcessPurchase 201"));
 
-        Model<GuideModel>().FinshGuide("StartGuide");
+        Model<GuideModel>().FinishGuide("StartGuide");
         Player.Quit();
         StartGame();
         Assert.Equal(tableSlots + 2, Model<GameModel>().tableSlots.Count);

@@ -38,19 +38,19 @@ public class RewardTests : GameTest
         Assert.Equal((int)SigninRewardType.Diamond, day1.type);
 
         signin.Signin();
-        Assert.Equal(1, signin.SignidedCount.Value);
+        Assert.Equal(1, signin.SignedCount.Value);
         ConfirmAll();
         Assert.Equal(diamonds + day1.value, state.Diamond.Value);
         signin.Signin();
-        Assert.Equal(1, signin.SignidedCount.Value);
+        Assert.Equal(1, signin.SignedCount.Value);
         Assert.Empty(rewards.rewards);
 
-        signin.IsSignined = false;
-        signin.SignidedCount.Value = 6;
+        signin.IsSigned = false;
+        signin.SignedCount.Value = 6;
         signin.Signin();
         Assert.Equal(2, rewards.rewards.Count);
         Assert.Equal(Config<GameConfig.Signin>(7).value2, rewards.rewards[1].value);
-        signin.IsSignined = false;
+        signin.IsSigned = false;
         Assert.False(signin.NeedSignin);
     }
 

@@ -79,7 +79,7 @@ public class SharedTests : GameTest
         // A grid updated to no entries hides the ones it showed.
         var grid = new GameObject("grid").transform;
         new GameObject("item").transform.SetParent(grid);
-        new GameObject("view").AddComponent<View>().UpdateGird(grid, null, 0, (i, item) => { });
+        new GameObject("view").AddComponent<View>().UpdateGrid(grid, null, 0, (i, item) => { });
         Assert.False(grid.GetChild(0).gameObject.activeSelf);
     }
 }

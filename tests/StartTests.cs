@@ -32,7 +32,7 @@ public class StartTests : GameTest
         Assert.Contains("新手引导未完成，清除数据", Logs);
         Assert.Equal(basic.InitialDiamonds, Model<StateModel>().Diamond.Value);
 
-        Model<GuideModel>().FinshGuide("StartGuide");
+        Model<GuideModel>().FinishGuide("StartGuide");
         Model<StateModel>().Diamond.Value = 1234;
         Player.Quit();
 

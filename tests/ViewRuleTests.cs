@@ -150,7 +150,7 @@ public class ViewRuleTests : GameTest
         Assert.Contains("[Analysis] App Rate=", Logs);
 
         Model<StateModel>().clipState.Value = false;
-        Model<GuideModel>().FinshGuide("StartGuide");
+        Model<GuideModel>().FinishGuide("StartGuide");
         Player.Quit();
         StartGame();
         Assert.False(Model<StateModel>().clipState.Value);

@@ -324,7 +324,7 @@ namespace Dorrimex.AD
                 });
                 // Invoked directly on the thread that raised OnAdClosed, not through UnityThread
                 // like the other callbacks.
-                OnRewardVideoCloased();
+                OnRewardVideoClosed();
             };
             _rewardBasedVideo.OnAdLeavingApplication += (object sender, EventArgs args) =>
             {

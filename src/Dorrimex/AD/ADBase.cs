@@ -69,7 +69,7 @@ namespace Dorrimex.AD
 
         public Action<bool> OnRewardVideo = delegate { };
         public Action OnRewardVideoLoaded = delegate { };
-        public Action OnRewardVideoCloased = delegate { };
+        public Action OnRewardVideoClosed = delegate { };
         public Action OnRewardVideoLoadFailed = delegate { };
         /// <summary>
         /// Overridden only by ADAdMob, where it reflects just the rewarded video state.
