@@ -22,8 +22,7 @@ public class ClickEndGuideTrigger : MonoBehaviour, IPointerClickHandler
 
         for (int i = 0; i < raycastResults.Count; i++)
         {
-            var rr = raycastResults[i];
-            var go = rr.gameObject;
+            var go = raycastResults[i].gameObject;
 
             if (go == gameObject)
                 continue;

@@ -62,8 +62,7 @@ public class ClickGuideItemView : GuideItem, IPointerClickHandler
 
         for (int i = 0; i < raycastResults.Count; i++)
         {
-            var rr = raycastResults[i];
-            var go = rr.gameObject;
+            var go = raycastResults[i].gameObject;
 
             if (go == gameObject)
                 continue;
